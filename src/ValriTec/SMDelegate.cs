@@ -1,0 +1,7 @@
+namespace ValriTec
+{
+    /// <summary>
+    /// Callback with no arguments and no return value.
+    /// </summary>
+    public delegate void SMDelegate();
+}
