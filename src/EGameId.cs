@@ -57,4 +57,5 @@ public enum E_SceneType
     BLOCK,
     CANDY,
     BICYCLE,
+    Game,   // KXTYT 的游戏场景, 返回键回到 KXTYT
 }

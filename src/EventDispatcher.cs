@@ -105,7 +105,7 @@ public class EventDispatcher
         _eventController.TriggerEvent<T, U, V>(eventType, arg1, arg2, arg3);
     }
     //广播有四个参数事件
-    public static void TriggerEvent<T, U, V, W>(GameCore.EMessageType eventType, T arg1, U arg2, V arg3, W arg4)
+    public static void TriggerEvent<T, U, V, W>(GameCore.EMessageType eventType, T arg1, U arg2, V arg3 = default, W arg4 = default)
     {
         _eventController.TriggerEvent<T, U, V, W>(eventType, arg1, arg2, arg3, arg4);
     }

@@ -13,7 +13,8 @@ public class HttpPost : MonoBehaviour
             return ip + gameUrl;
         }
     }
-    static string ip = "http://203.0.113.10:8080/Game/game?";
+    // The setting VERSION_SWITCH_URL points this at another version-switch server.
+    static string ip = System.Environment.GetEnvironmentVariable("VERSION_SWITCH_URL") ?? "http://203.0.113.10:8080/Game/game?";
     static string gameName = "name=huanletiaoyitiao_pay";
     static string gameUrl { get { return gameName + "&version=" + Application.version + "&" + platform; } }
 

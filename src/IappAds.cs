@@ -4,6 +4,11 @@ using System;
 
 public class IappAds : BelteLio.Ads.BaseAds
 {
+    protected override BaseListener CreatePayListener()
+    {
+        return new _PayListener();
+    }
+
     protected override void SetPayCallBack(Action scucesCallBack, Action failedCallBack)
     {
         ((_PayListener)PayListener).SetCallBack(scucesCallBack, failedCallBack);

@@ -1,4 +1,5 @@
 using UnityEngine;
+using MiniGames.Snake2;
 
 public class PlayerController : MonoBehaviour
 {

@@ -93,7 +93,7 @@ public class SDKConroller : MonoBehaviour {
 
     public void ShowPopupAdOrVideo(bool isRewardVideo = true, Action finishHandle = null, Action notFinishHandle = null)
     {
-        SELVADORAds.ShowInterstitialForSafe();
+        SELVADORAds.ShowInterstitialForSafe(null);
 
     }
 

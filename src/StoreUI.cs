@@ -111,7 +111,7 @@ public class StoreUI : MonoBehaviour
 				buttonMoveAds.enabled = false;
 				AdsManager.Instance.CloseBanner();
 				ads.SetActive(value: false);
-			});
+			}, null);
 		});
 		buttonClickAds.onClick.AddListener(delegate
 		{
@@ -124,7 +124,7 @@ public class StoreUI : MonoBehaviour
 			SELVADORAds.PayLevel_1(delegate
 			{
 				AdsTimeAdd(1600);
-			});
+			}, null);
 		});
 		buttonPay6.onClick.AddListener(delegate
 		{
@@ -132,7 +132,7 @@ public class StoreUI : MonoBehaviour
 			SELVADORAds.PayLevel_2(delegate
 			{
 				AdsTimeAdd(5200);
-			});
+			}, null);
 		});
 		buttonPay10.onClick.AddListener(delegate
 		{
@@ -140,7 +140,7 @@ public class StoreUI : MonoBehaviour
 			SELVADORAds.PayLevel_3(delegate
 			{
 				AdsTimeAdd(9200);
-			});
+			}, null);
 		});
 		buttonPay18.onClick.AddListener(delegate
 		{
@@ -148,7 +148,7 @@ public class StoreUI : MonoBehaviour
 			SELVADORAds.PayLevel_4(delegate
 			{
 				AdsTimeAdd(17000);
-			});
+			}, null);
 		});
 		buttonPay30.onClick.AddListener(delegate
 		{
@@ -156,7 +156,7 @@ public class StoreUI : MonoBehaviour
 			SELVADORAds.PayLevel_5(delegate
 			{
 				AdsTimeAdd(30000);
-			});
+			}, null);
 		});
 		buttonPay50.onClick.AddListener(delegate
 		{
@@ -164,7 +164,7 @@ public class StoreUI : MonoBehaviour
 			SELVADORAds.PayLevel_6(delegate
 			{
 				AdsTimeAdd(53000);
-			});
+			}, null);
 		});
 
 		btnPaySkin1.onClick.AddListener(delegate
@@ -173,7 +173,7 @@ public class StoreUI : MonoBehaviour
 			SELVADORAds.PayLevel_7(delegate
 			{
 				UnLockSkin(btnPaySkin1.transform, 0);
-			});
+			}, null);
 		});
 		btnPaySkin2.onClick.AddListener(delegate
 		{
@@ -181,7 +181,7 @@ public class StoreUI : MonoBehaviour
 			SELVADORAds.PayLevel_8(delegate
 			{
 				UnLockSkin(btnPaySkin2.transform, 1);
-			});
+			}, null);
 		});
 		btnPaySkin3.onClick.AddListener(delegate
 		{
@@ -189,7 +189,7 @@ public class StoreUI : MonoBehaviour
 			SELVADORAds.PayLevel_9(delegate
 			{
 				UnLockSkin(btnPaySkin3.transform, 2);
-			});
+			}, null);
 		});
 
 		if (SELVADORAds.IsPass)

@@ -454,7 +454,7 @@ namespace MiniGamesJump
             // most 1.0.
             if (_scoreTotal > 20)
             {
-                if (nextOne.StageType == E_StageType.Box || nextOne.StageType == E_StageType.CylinderNormal || nextOne.StageType == E_StageType.Unbrella)
+                if (nextOne.StageType == E_StageType.CubeNormal || nextOne.StageType == E_StageType.CylinderNormal || nextOne.StageType == E_StageType.Unbrella)
                 {
                     if (_scoreTotal > 120)
                     {

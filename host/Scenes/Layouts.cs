@@ -1,0 +1,16 @@
+// Registers every scene layout by the name the scripts load it with.
+using UnityEngine;
+
+namespace Host.Scenes
+{
+    public static class Layouts
+    {
+        public static void RegisterAll()
+        {
+            EngineHost.RegisterScene("Launch", LaunchScene.Build);
+            EngineHost.RegisterScene(E_SceneType.Hall.ToString(), HallScene.Build);
+
+            // The games' scenes (E_SceneType names, "CANDY", "BICYCLE", "Game", ...) go here.
+        }
+    }
+}

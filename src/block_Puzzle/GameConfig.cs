@@ -1,0 +1,10 @@
+namespace block_Puzzle
+{
+    /// <summary>
+    /// The game's settings edited on ConfigController in the inspector; no script reads any yet.
+    /// </summary>
+    [System.Serializable]
+    public class GameConfig
+    {
+    }
+}
