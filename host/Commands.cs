@@ -9,6 +9,9 @@ namespace Host
 {
     public static class Commands
     {
+        /// <summary>The start paces frames in real time; tests run them at once.</summary>
+        public static bool RealTime;
+
         /// <summary>Runs one command; false on quit.</summary>
         public static bool Run(string line)
         {
@@ -48,7 +51,7 @@ namespace Host
             for (float t = 0; t < seconds && !EngineHost.QuitRequested; t += Program.FrameTime)
             {
                 EngineHost.Step(Program.FrameTime);
-                Thread.Sleep((int)(Program.FrameTime * 1000));
+                if (RealTime) Thread.Sleep((int)(Program.FrameTime * 1000));
             }
         }
 

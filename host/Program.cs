@@ -20,6 +20,7 @@ namespace Host
             using var server = new VersionSwitchServer(args.Length > 0 ? args[0] : "1");
             Environment.SetEnvironmentVariable("VERSION_SWITCH_URL", server.Url);
             EngineHost.EchoLog = true;
+            Commands.RealTime = true;
             Scenes.Layouts.RegisterAll();
             SceneManager.LoadScene("Launch");
 

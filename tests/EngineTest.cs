@@ -1,0 +1,53 @@
+using System;
+using System.Linq;
+using Host;
+using Host.Scenes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using VersionServer;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>Each test starts from a reset engine and empty PlayerPrefs, with the scene layouts registered.</summary>
+    public abstract class EngineTest
+    {
+        protected static readonly VersionSwitchServer Server = StartServer();
+
+        static VersionSwitchServer StartServer()
+        {
+            var server = new VersionSwitchServer("1");
+            Environment.SetEnvironmentVariable("VERSION_SWITCH_URL", server.Url);
+            return server;
+        }
+
+        protected EngineTest()
+        {
+            Server.SwitchValue = "1";
+            EngineHost.Reset();
+            Layouts.RegisterAll();
+        }
+
+        protected static void Frames(int count = 1)
+        {
+            for (int i = 0; i < count; i++) EngineHost.Step();
+        }
+
+        protected static void Run(float seconds) => EngineHost.Run(seconds);
+
+        protected static void Load(string scene)
+        {
+            SceneManager.LoadScene(scene);
+            Frames();
+        }
+
+        protected static void Click(string path) => Xunit.Assert.True(Commands.Click(path), "click " + path);
+
+        protected static string TextAt(string path) => GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
+
+        protected static bool Logged(string part) => EngineHost.Log.Any(l => l.Contains(part));
+
+        protected static string[] Errors() => EngineHost.Log.Where(l => l.StartsWith("Error")).ToArray();
+    }
+}
