@@ -26,6 +26,7 @@ namespace Tests
         {
             Server.SwitchValue = "1";
             EngineHost.Reset();
+            EventDispatcher.Cleanup();
             Layouts.RegisterAll();
         }
 
