@@ -162,8 +162,8 @@ namespace SeldeNex
                 string[] strs = line.Split('|');
                 string assetName = strs[0];
                 // Each line needs at least three '|' fields; for example "a|x/|b" gives FullName
-                // "ax/" and AbName "b".
-                string fullName = strs[0] + strs[1];
+                // "x/a" and AbName "b".
+                string fullName = strs[1] + strs[0];
                 string abName = strs[2];
                 _dicAbInfoIni.Add(assetName, new AbInfo(assetName, fullName, abName));
 
@@ -333,6 +333,7 @@ namespace SeldeNex
             }
             List<string> tListTem = mAssetStack.Peek();
             tListTem.Add(assetName);
+            if (_dicLoadedAssets.ContainsKey(assetName)) _dicLoadedAssets[assetName].StackCount++;
         }
 
         /// <summary>

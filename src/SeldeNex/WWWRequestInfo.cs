@@ -58,6 +58,8 @@ namespace SeldeNex
 
         public override void AddLoadListener(Action<Object> listener, string assetName = null)
         {
+            // ResMgr adds a listener to a request already loading without the name: it is the first asset's.
+            if (assetName == null) assetName = AssetName;
             if (assetName == null) return;
             if (AssetName == null) AssetName = assetName;
             List<Action<Object>> list;
