@@ -58,16 +58,37 @@ namespace Host
         /// <summary>Clicks the Button or Toggle at that path, as a finger on it would.</summary>
         public static bool Click(string path)
         {
+            if (path.StartsWith("fgui:")) return ClickWindowChild(path.Substring(5));
             GameObject go = GameObject.Find(path);
             if (go == null) { Console.WriteLine("no active object at " + path); return false; }
             var toggle = go.GetComponent<Toggle>();
             var button = go.GetComponent<Button>();
-            if (toggle != null && toggle.interactable) toggle.isOn = !toggle.isOn;
-            else if (button != null && button.interactable && button.enabled) button.onClick.Invoke();
-            else { Console.WriteLine("nothing to click at " + path); return false; }
+            // As Unity's event system does, an exception in a click handler is logged and play goes on.
+            try
+            {
+                if (toggle != null && toggle.interactable) toggle.isOn = !toggle.isOn;
+                else if (button != null && button.interactable && button.enabled) button.onClick.Invoke();
+                else { Console.WriteLine("nothing to click at " + path); return false; }
+            }
+            catch (Exception e) { Debug.LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
             Wait(Program.FrameTime * 2);
             return true;
         }
+
+        /// <summary>fgui:&lt;window class&gt;/&lt;child&gt;: clicks a child of a showing FairyGUI window (windows aren't GameObjects).</summary>
+        static bool ClickWindowChild(string path)
+        {
+            int slash = path.IndexOf('/');
+            var window = Windows().FirstOrDefault(w => slash > 0 && w.GetType().Name == path.Substring(0, slash));
+            var child = window?.contentPane?.GetChild(path.Substring(slash + 1));
+            if (child == null) { Console.WriteLine("no showing FairyGUI child at " + path); return false; }
+            child.onClick.Call();
+            Wait(Program.FrameTime * 2);
+            return true;
+        }
+
+        static System.Collections.Generic.IEnumerable<FairyGUI.Window> Windows() =>
+            Enumerable.Range(0, FairyGUI.GRoot.inst.numChildren).Select(FairyGUI.GRoot.inst.GetChildAt).OfType<FairyGUI.Window>();
 
         /// <summary>Prints the active objects under the path (all roots when empty), with their texts.</summary>
         public static void Show(string path)
@@ -75,6 +96,9 @@ namespace Host
             if (path.Length == 0)
             {
                 foreach (var root in EngineHost.RootObjects.Where(r => r.activeSelf)) Print(root.transform, 0);
+                foreach (var w in Windows())
+                    Console.WriteLine("fgui:" + w.GetType().Name + " [window] " + string.Join(" ", Enumerable.Range(0, w.contentPane?.numChildren ?? 0).Select(w.contentPane.GetChildAt)
+                        .Where(c => c.visible).Select(c => c.name + (c is FairyGUI.GButton b ? "[" + b.title + (b.selected ? ", selected" : "") + (b.GetController("c1") is FairyGUI.Controller p ? ", c1=" + p.selectedPage : "") + "]" : ""))));
                 return;
             }
             GameObject go = GameObject.Find(path);

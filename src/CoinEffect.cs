@@ -12,6 +12,9 @@ public class CoinEffect: MonoBehaviour {
     DelPlayCoinEffect delPlayCoinEffect;
     void Awake() {
         instance = this;
+        // The three popups are the Animators among its children, in order (inactive ones too).
+        Animator[] popups = GetComponentsInChildren<Animator>(true);
+        coinEffect01 = popups[0]; coinEffect02 = popups[1]; coinEffect03 = popups[2];
     }
 
     public void PlayCoinEffect(int type,string coinText,DelPlayCoinEffect delPlayCoinEffect=null) {

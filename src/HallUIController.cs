@@ -88,6 +88,13 @@ public class HallUIController : MonoBehaviour
         InitCoin();
     }
 
+    // The dispatcher outlives the hall, so a destroyed hall must not stay registered.
+    private void OnDestroy()
+    {
+        EventDispatcher.RemoveListener(GameCore.EMessageType.InitCoin, InitCoin);
+        EventDispatcher.RemoveListener<EGameId>(GameCore.EMessageType.UnLockedGame, UnLockedGame);
+    }
+
     #endregion
 
     /// <summary>

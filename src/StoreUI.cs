@@ -386,12 +386,14 @@ public class StoreUI : MonoBehaviour
 
         for (int k = 0; k < 3; k++)
         {
-			int randomNum = Random.Range(0, GameMgr.Instance.unLockSkinList.Count);
+			// Three different knives: a picked one leaves the draw (LoadSkin keys them by name).
+			int randomNum = Random.Range(0, skinLists.Count);
 			Transform skinPayImage = FindChild("skin" + (k + 1)).transform;
 			Image skinImage = skinPayImage.Find("skinImage").GetComponent<Image>();
 
 			skinImage.sprite = Resources.Load<Sprite>("Knives/" + skinLists[randomNum]);
 			skinsList.Add(skinLists[randomNum]);
+			skinLists.RemoveAt(randomNum);
 			PlayerPrefs.SetString("skin" + (k + 1), skinsList[k]);
 			PlayerPrefs.SetString("skin_" + (k + 1), GameMgr.Instance.unLockSkinList[skinsList[k]]);
 		}

@@ -37,6 +37,27 @@ namespace Tests
 
         protected static void Run(float seconds) => EngineHost.Run(seconds);
 
+        /// <summary>Steps frames until the condition holds (real HTTP answers may take a moment); false after maxSeconds of real time.</summary>
+        protected static bool RunUntil(Func<bool> condition, float maxSeconds = 10f)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition())
+            {
+                if (watch.Elapsed.TotalSeconds > maxSeconds) return false;
+                EngineHost.Step();
+                System.Threading.Thread.Sleep(1);
+            }
+            return true;
+        }
+
+        /// <summary>Boots the program from its first scene and runs until the hall is up.</summary>
+        protected static void BootToHall()
+        {
+            Load("Launch");
+            Xunit.Assert.True(RunUntil(() => SceneManager.GetActiveScene().name == "Hall" && GameObject.Find("GamesBoxHall") != null), "boot reaches the hall");
+            Run(0.5f);
+        }
+
         protected static void Load(string scene)
         {
             SceneManager.LoadScene(scene);

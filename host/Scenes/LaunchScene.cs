@@ -21,7 +21,10 @@ namespace Host.Scenes
             var root = EngineHost.CreatePrefab("GameManager");
             var gameMgr = root.AddComponent<GameMgr>();
             gameMgr.GoEventMgr = EngineHost.CreatePrefab("EventMgr");
-            root.AddComponent<AdsManager>();
+            gameMgr.AudioBtnClick = new AudioClip { name = "AudioBtnClick" }; // blank placeholder
+            // Native ads ticked: with it off (and GameMgr.isHaveAds off) SignUI and ShopUI hide their
+            // ad buttons and then read their labels, which throws (SignUI.cs:308, ShopUI.cs:250).
+            root.AddComponent<AdsManager>().isHaveNative = true;
             // The fade mask: ScreenFader fades the Image on its own object.
             var fader = Obj("ScreenFader", root.transform);
             fader.AddComponent<UnityEngine.UI.Image>().color = new Color(0, 0, 0, 0);
