@@ -9,8 +9,11 @@ namespace Host.Scenes
         {
             EngineHost.RegisterScene("Launch", LaunchScene.Build);
             EngineHost.RegisterScene(E_SceneType.Hall.ToString(), HallScene.Build);
+            EngineHost.RegisterScene(E_SceneType.JumpNew.ToString(), JumpScene.Build);
 
             // The games' scenes (E_SceneType names, "CANDY", "BICYCLE", "Game", ...) go here.
+            GameScenes.Register();
+            ReviveScenes.Register();
         }
     }
 }

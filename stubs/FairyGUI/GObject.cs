@@ -100,6 +100,8 @@ namespace FairyGUI
 
         // The same child object each time; null when the component has no child of that name.
         public GObject GetChild(string name) => children.Find(c => c.name == name);
+        public int numChildren => children.Count;
+        public GObject GetChildAt(int index) => children[index];
         public Transition GetTransition(string name) => transitions.Find(t => t.name == name);
         public Controller GetController(string name) => controllers.Find(c => c.name == name);
 

@@ -16,6 +16,7 @@ namespace FairyGUI
         {
             if (isShowing) return;
             isShowing = true;
+            GRoot.inst.children.Add(this); // a showing window is a child of the UI root, as FairyGUI's ShowWindow does
             if (!inited)
             {
                 inited = true;
@@ -33,6 +34,7 @@ namespace FairyGUI
         {
             if (!isShowing) return;
             isShowing = false;
+            GRoot.inst.children.Remove(this);
             OnHide();
         }
 
