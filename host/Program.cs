@@ -21,6 +21,8 @@ namespace Host
             Environment.SetEnvironmentVariable("VERSION_SWITCH_URL", server.Url);
             EngineHost.EchoLog = true;
             Commands.RealTime = true;
+            // "ads" as the second argument is the build with ads (GameMgr.isHaveAds, false in the code).
+            GameMgr.isHaveAds = args.Length > 1 && args[1] == "ads";
             Scenes.Layouts.RegisterAll();
             SceneManager.LoadScene("Launch");
 

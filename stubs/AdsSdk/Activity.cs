@@ -49,7 +49,13 @@ namespace AdsSdk
             if (loaded.Contains("Banner")) BannerShown = true;
             else Answer("Banner", "Error");
         }
-        public void CloseBanner() { Record("CloseBanner"); BannerShown = false; }
+        // Closing a loaded or shown banner reports Close; it must be loaded again.
+        public void CloseBanner()
+        {
+            Record("CloseBanner");
+            if (loaded.Remove("Banner") | BannerShown) Answer("Banner", "Close");
+            BannerShown = false;
+        }
 
         public void LoadInterstitial() { Load("Interstitial"); }
         public void ShowInterstitial() { Show("Interstitial", "Finished", ""); }
