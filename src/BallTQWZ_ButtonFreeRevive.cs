@@ -57,6 +57,7 @@ public class BallTQWZ_ButtonFreeRevive : MonoBehaviour {
         if (ReliveData.isRelive == true)
         {
             buttonFreeRevive.image.material = null;
+            buttonFreeRevive.interactable = false; // used once: stays off, as in the other games
         }
     }
 

@@ -75,6 +75,7 @@ public class Tower_ButtonFreeRevive : MonoBehaviour
         {
             //按钮变灰
             buttonFreeRevive.image.material = null;
+            buttonFreeRevive.interactable = false; // used once: stays off, as in the other games
         }
     }
 
