@@ -10,7 +10,7 @@ public class ScreenFader : MonoBehaviour
 {
     public float fadeTime = 0.3f;
     private static ScreenFader _instance;
-    private bool _isFading;
+    private bool _isLoading;
     private Image _mask;
 
     // 场景里没有放置时, 创建一个跨场景保留的
@@ -34,16 +34,17 @@ public class ScreenFader : MonoBehaviour
         _mask = GetComponent<Image>();
     }
 
-    // 渐变过程中再次调用被忽略
+    // 渐黑到加载之间再次调用被忽略; 渐亮时调用则直接开始新的切换
     public void GotoScene(E_SceneType sceneType)
     {
-        if (_isFading) return;
+        if (_isLoading) return;
+        StopAllCoroutines();
         StartCoroutine(Fade(sceneType));
     }
 
     IEnumerator Fade(E_SceneType sceneType)
     {
-        _isFading = true;
+        _isLoading = true;
         // 用不受 timeScale 影响的时间 (游戏暂停时 timeScale 为 0)
         float start = Time.unscaledTime;
         while (Time.unscaledTime - start < fadeTime)
@@ -62,6 +63,7 @@ public class ScreenFader : MonoBehaviour
             SDKConroller.Instance.HideBanner();
         }
         SceneManager.LoadScene(sceneType.ToString());
+        _isLoading = false;
         start = Time.unscaledTime;
         while (Time.unscaledTime - start < fadeTime)
         {
@@ -69,7 +71,6 @@ public class ScreenFader : MonoBehaviour
             yield return null;
         }
         SetAlpha(0);
-        _isFading = false;
     }
 
     void SetAlpha(float alpha)
