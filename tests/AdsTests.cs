@@ -12,17 +12,8 @@ using Sdk = AdsSdk.Activity;
 namespace Tests
 {
     /// <summary>Ads and billing through the Android bridge: SELVADORAds, AdsManager, the channel classes, SDKConroller.</summary>
-    public class AdsTests : EngineTest, IDisposable
+    public class AdsTests : EngineTest
     {
-        public AdsTests() => Dispose();
-
-        // Statics of the program as a fresh process has them (the build's ads switch off).
-        public void Dispose()
-        {
-            GameMgr.isHaveAds = false;
-            SELVADORAds.SetPass(false); SELVADORAds.SetPayAds(false); SELVADORAds.SetNative(false); SELVADORAds.SetPayOffline(false);
-        }
-
         static List<string> Calls => Sdk.Current.Calls;
 
         /// <summary>Boots "Launch" with the build's ads switch on and waits for the hall the server's "1" opens.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using Host;
 using Host.Scenes;
 using UnityEngine;
@@ -26,8 +27,27 @@ namespace Tests
         {
             Server.SwitchValue = "1";
             EngineHost.Reset();
-            EventDispatcher.Cleanup();
+            ResetProgramStatics();
             Layouts.RegisterAll();
+        }
+
+        /// <summary>The program's statics that the jobs read, as a fresh process has them (they outlive EngineHost.Reset).</summary>
+        static void ResetProgramStatics()
+        {
+            EventDispatcher.Cleanup();
+            GameMgr.isHaveAds = GameMgr.isLookAds = false;
+            SELVADORAds.Init(false, false);
+            SELVADORAds.SetPass(false); SELVADORAds.SetPayAds(false); SELVADORAds.SetNative(false); SELVADORAds.SetPayOffline(false);
+            SELVADORAds.Reset();
+            SELVADORAds.ads = null;
+            typeof(DateInfo).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ReliveData.reliveTime = 1;
+            ReliveData.isRelive = ReliveData.isLogin = ReliveData.isBallTQWZRelive = ReliveData.isGame2048Relive = ReliveData.isGameSnakeRelive = false;
+            ReliveData.game2048Score = 0;
+            ReliveData.lookAdCount = ReliveData.shareCount = ReliveData.isLoginDaily = 0;
+            ReliveData.playerName = null;
+            Tools.isBug = false;
+            Tools.Msg.Clear();
         }
 
         protected static void Frames(int count = 1)

@@ -8,22 +8,11 @@ using Jump = MiniGamesJump.GameMgr;
 namespace Tests
 {
     /// <summary>The jump game ("JumpNew"), entered from the hall after booting Launch.</summary>
-    public class JumpTests : EngineTest, IDisposable
+    public class JumpTests : EngineTest
     {
         const string Panel = "Canvas/UIPlayAgain/";
         const string Tip = "Canvas/TipUI/Panel/";
         static Transform PlayerRoot => GameObject.Find("PlayerRoot").transform;
-
-        public JumpTests()
-        {
-            // Statics of the program: a fresh process starts with them so.
-            ReliveData.reliveTime = 1;
-            ReliveData.isRelive = false;
-            SELVADORAds.SetNative(false);
-            SELVADORAds.ads = null; // else it keeps an earlier boot's AdsManager
-        }
-
-        public void Dispose() => GameMgr.isHaveAds = false;
 
         /// <summary>Boots Launch with that balance saved and the build's ads switch, waits for the hall, enters the game from its button.</summary>
         static void EnterJump(int coins = 0, bool haveAds = false)

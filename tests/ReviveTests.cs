@@ -10,20 +10,10 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The games' paid and free revive buttons, the PuzzleBall hint and level unlocks, entered from the hall.</summary>
-    public class ReviveTests : EngineTest, IDisposable
+    public class ReviveTests : EngineTest
     {
         const string Panel = "Canvas/UIPlayAgainPanel/";
         const string Tip = "Canvas/TipUI/Panel/";
-
-        public ReviveTests()
-        {
-            // Statics of the program: a fresh process starts with them so.
-            ReliveData.reliveTime = 1;
-            ReliveData.isRelive = ReliveData.isBallTQWZRelive = false;
-            ReliveData.game2048Score = 0;
-        }
-
-        public void Dispose() => GameMgr.isHaveAds = false;
 
         /// <summary>Boots "Launch" with that balance saved and the build's ads switch, then enters a game from its hall button.</summary>
         static void Enter(string hallButton, int coins, bool haveAds = false)

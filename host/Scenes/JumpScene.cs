@@ -42,7 +42,7 @@ namespace Host.Scenes
             mgr.ExitBtn = Btn("ExitBtn", canvas);
             var panel = PlayAgainPanel(canvas, playerRoot);
             typeof(MiniGamesJump.GameMgr).GetField("GoUIPlayAgain", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(mgr, panel);
-            mgr.tipUI = TipPanel(canvas); // GameMgr.Awake hides it; the paid revive shows it
+            mgr.tipUI = TipDialog(canvas); // GameMgr.Awake hides it; the paid revive shows it
         }
 
         static GameObject PlayAgainPanel(Transform parent, Transform playerRoot)
@@ -72,19 +72,6 @@ namespace Host.Scenes
             free.imageLoadAd = Add<Image>("ImageLoadAd", free.transform);
             free.imageLoading = Add<Image>("ImageLoading", free.imageLoadAd.transform);
             return go;
-        }
-
-        static Transform TipPanel(Transform parent)
-        {
-            var go = Obj("TipUI", parent);
-            var panel = Obj("Panel", go.transform).transform;
-            Label("TextTitle", panel, "提示");
-            Label("TextContent", panel, "内容");
-            Btn("ButtonPositive", panel, "确定");
-            Btn("ButtonNegative", panel, "取消");
-            Btn("ButtonConfirm", panel, "确定");
-            go.AddComponent<TipUI>();
-            return go.transform;
         }
     }
 }

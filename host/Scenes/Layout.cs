@@ -46,6 +46,20 @@ namespace Host.Scenes
             return toggle;
         }
 
+        /// <summary>The shared dialog (TipUI): title, content, positive/negative/confirm buttons.</summary>
+        public static Transform TipDialog(Transform parent)
+        {
+            var go = Obj("TipUI", parent);
+            var panel = Obj("Panel", go.transform).transform;
+            Label("TextTitle", panel, "提示");
+            Label("TextContent", panel, "内容");
+            Btn("ButtonPositive", panel, "确定");
+            Btn("ButtonNegative", panel, "取消");
+            Btn("ButtonConfirm", panel, "确定");
+            go.AddComponent<TipUI>();
+            return go.transform;
+        }
+
         /// <summary>A prefab asset holding one component, as the inspector hands prefabs to scripts.</summary>
         public static T Prefab<T>(string name) where T : Component
         {

@@ -44,7 +44,7 @@ namespace Host.Scenes
             free.gameManager = mgr.gameObject;
             free.textCoin = Label("TextCoin", free.transform);
             (free.imageLoadAd, free.imageLoading) = Spinner(free.transform);
-            mgr.tipUI = Tip(canvas);
+            mgr.tipUI = TipDialog(canvas);
         }
 
         static void BallTQWZ()
@@ -65,7 +65,7 @@ namespace Host.Scenes
             free.uiPlayAgainPanel = panel;
             free.textContent = Label("TextContent", free.transform);
             (free.imageLoadAd, free.imageLoading) = Spinner(free.transform);
-            mgr.tipUI = Tip(canvas.transform);
+            mgr.tipUI = TipDialog(canvas.transform);
         }
 
         static void BallWELVELIA()
@@ -111,7 +111,7 @@ namespace Host.Scenes
             free.textContent = Label("TextContent", free.transform);
             (free.imageLoadAd, free.imageLoading) = Spinner(free.transform);
             Btn("ButtonRestart", panel.transform, "再来一局").onClick.AddListener(game.Restart); // inspector call
-            game.tipUI = Tip(canvas);
+            game.tipUI = TipDialog(canvas);
         }
 
         static GameObject Hazard(string tag)
@@ -142,7 +142,7 @@ namespace Host.Scenes
             free.counterText = mgr.counterText;
             free.textContent = Label("TextContent", free.transform);
             (free.imageLoadAd, free.imageLoading) = Spinner(free.transform);
-            mgr.tipUI = Tip(canvas);
+            mgr.tipUI = TipDialog(canvas);
         }
 
         // Level buttons call OnLevelClick(n) (inspector calls with an int); a locked level opens UnlockLevelUI.
@@ -170,7 +170,7 @@ namespace Host.Scenes
             unlock.textCoinContent = Label("TextCoinContent", coin.transform);
             unlock.textCoins = Label("TextCoins", Add<Image>("ImageCoin", coin.transform).transform);
             select.unlockLevelUI = unlock;
-            select.tipUI = Tip(canvas);
+            select.tipUI = TipDialog(canvas);
         }
 
         // The hint button is on the game screen; the play-again panel (shown by a level's fail, whose
@@ -202,20 +202,6 @@ namespace Host.Scenes
         {
             var badge = Add<Image>("ImageLoadAd", button);
             return (badge, Add<Image>("ImageLoading", badge.transform));
-        }
-
-        /// <summary>The shared dialog (TipUI): title, content, positive/negative/confirm buttons.</summary>
-        static Transform Tip(Transform parent)
-        {
-            var go = Obj("TipUI", parent);
-            var panel = Obj("Panel", go.transform).transform;
-            Label("TextTitle", panel, "提示");
-            Label("TextContent", panel, "内容");
-            Btn("ButtonPositive", panel, "确定");
-            Btn("ButtonNegative", panel, "取消");
-            Btn("ButtonConfirm", panel, "确定");
-            go.AddComponent<TipUI>();
-            return go.transform;
         }
     }
 }
