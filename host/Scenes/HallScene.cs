@@ -62,7 +62,7 @@ namespace Host.Scenes
             var shop = ShopPanel(t);
             buttonShop.onClick.AddListener(() => shop.SetActive(true)); // inspector call: ShopUI.SetActive(true)
             hall.settingUI = SettingPanel(t);
-            TipPanel(t);
+            TipDialog(t).gameObject.AddComponent<TipUIMag>();
             QuitPanel(t);
             VideoHintPanel(t);
             LoadingAdPanel(t);
@@ -170,19 +170,6 @@ namespace Host.Scenes
             dropdown.gameObject.AddComponent<LanuageController>();
             go.AddComponent<SettingUI>();
             return go.transform;
-        }
-
-        static void TipPanel(Transform parent)
-        {
-            var go = Obj("TipUI", parent);
-            var panel = Obj("Panel", go.transform).transform;
-            Label("TextTitle", panel, "提示");
-            Label("TextContent", panel, "内容");
-            Btn("ButtonPositive", panel, "确定");
-            Btn("ButtonNegative", panel, "取消");
-            Btn("ButtonConfirm", panel, "确定");
-            go.AddComponent<TipUI>();
-            go.AddComponent<TipUIMag>();
         }
 
         static void QuitPanel(Transform parent)
