@@ -119,6 +119,7 @@ public class SettingUI : MonoBehaviour
                 MiniGamesHall.UIHall.tipUI.gameObject.SetActive(true);
                 // This adds to the coin value directly rather than through CoinSystem.
                 CoinEntity.Instance.coin += 20;
+                PlayerPrefs.SetInt("Coin", CoinEntity.Instance.coin); // kept, as AddCoin does: the hall reads the balance back from it
                 textCoin.gameObject.SetActive(false);
                 imageCoin.gameObject.SetActive(false);
                 ReliveData.isLoginDaily = 1;

@@ -221,7 +221,7 @@ namespace Tests
             Assert.Equal("用户名：Ada", TextAt(Login + "TextContent"));
             Assert.Equal("已登陆", TextAt(Login + "Text"));
             Assert.Equal("登陆成功,获得20金币", TextAt(Tip + "TextContent"));
-            Assert.Equal(20, CoinEntity.Instance.coin);
+            Assert.Equal(20, PlayerPrefs.GetInt("Coin"));
             Click(Tip + "ButtonConfirm");
             Assert.False(Shown(H + "TipUI"));
 
