@@ -1,8 +1,6 @@
 using System.Linq;
-using BelteLio;
 using SeldeNex;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Tests

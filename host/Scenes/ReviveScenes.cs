@@ -52,7 +52,6 @@ namespace Host.Scenes
             var mgr = Add<AppAdvisory.BallX.GameManager>("GameManagerBallX");
             var canvas = Add<UIManager>("Canvas");
             mgr.uiManager = canvas;
-            mgr.textScore = Label("TextScore", canvas.transform, "0");
             var panel = Obj("UIPlayAgainPanel", canvas.transform);
             canvas.uiPlayAgainPanel = panel;
             var relive = Btn("ButtonRelive", panel.transform).gameObject.AddComponent<BallTQWZ_ButtonRelive>();
@@ -72,7 +71,6 @@ namespace Host.Scenes
         {
             var mgr = Add<GameMgrBall>("GameMgrBall");
             var canvas = Obj("Canvas").transform;
-            mgr.textScore = Label("TextScore", canvas, "0");
             var panel = Obj("UIPlayAgainPanel", canvas);
             mgr.uiPlayAgainPanel = panel;
             var free = Btn("ButtonFreeRevive", panel.transform).gameObject.AddComponent<BallWELVELIA_ButtonFreeRevive>();

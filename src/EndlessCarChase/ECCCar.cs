@@ -15,8 +15,6 @@ namespace EndlessCarChase
         public float health = 10;
         [Tooltip("The effect created where the car is hit")]
         public Transform hitEffect;
-        [Tooltip("The effect created when the car dies")]
-        public Transform deathEffect;
         [Tooltip("While invincible, obstacles do not damage the player car")]
         public bool isInvincible;
 
@@ -39,8 +37,6 @@ namespace EndlessCarChase
             if (health <= 0)
             {
                 health = 0;
-                if (deathEffect)
-                    Instantiate(deathEffect, transform.position, transform.rotation);
                 Destroy(gameObject);
             }
         }

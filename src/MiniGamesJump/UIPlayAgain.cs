@@ -32,11 +32,5 @@ namespace MiniGamesJump
             _labelTips.text = BeatPercentPeople;
             _labelOverHead.text = GetOverHeadPercent(score) + "%";
         }
-
-        //没有排行服务，按分数估一个：99 * 分数 / (分数 + 20)，20 分超过 49%
-        protected override string GetOverHeadPercent(int score)
-        {
-            return (99 * score / (score + 20)).ToString();
-        }
     }
 }

@@ -1,5 +1,3 @@
-using FairyGUI;
-
 namespace MiniGamesStar
 {
     public class UIMain : UIBase

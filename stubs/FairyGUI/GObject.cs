@@ -9,35 +9,20 @@ using UnityEngine;
 namespace FairyGUI
 {
     public delegate void EventCallback0();
-    public delegate void EventCallback1(EventContext context);
     public delegate void PlayCompleteCallback();
-
-    public class EventContext
-    {
-        public object sender { get; internal set; }
-    }
 
     public class EventListener
     {
-        readonly object owner;
-        readonly List<Delegate> callbacks = new List<Delegate>();
+        readonly List<EventCallback0> callbacks = new List<EventCallback0>();
 
-        internal EventListener(object owner) { this.owner = owner; }
+        internal EventListener() { }
 
         public void Add(EventCallback0 callback) => callbacks.Add(callback);
-        public void Add(EventCallback1 callback) => callbacks.Add(callback);
-        public void Remove(EventCallback0 callback) => callbacks.Remove(callback);
-        public void Remove(EventCallback1 callback) => callbacks.Remove(callback);
-        public void Set(EventCallback0 callback) { callbacks.Clear(); Add(callback); }
 
         // Fires the event (a click, for onClick).
         public void Call()
         {
-            foreach (Delegate d in callbacks.ToArray())
-            {
-                if (d is EventCallback0 c0) c0();
-                else ((EventCallback1)d)(new EventContext { sender = owner });
-            }
+            foreach (EventCallback0 c in callbacks.ToArray()) c();
         }
     }
 
@@ -64,7 +49,7 @@ namespace FairyGUI
             set => SetScale(value.x, value.y);
         }
 
-        public EventListener onClick => _onClick ?? (_onClick = new EventListener(this));
+        public EventListener onClick => _onClick ?? (_onClick = new EventListener());
 
         public GComponent asCom => this as GComponent;
         public GButton asButton => this as GButton;
@@ -155,7 +140,6 @@ namespace FairyGUI
             set => selectedIndex = Math.Max(0, pages.IndexOf(value));
         }
 
-        public void SetSelectedIndex(int value) => selectedIndex = value;
         public void SetSelectedPage(string value) => selectedPage = value;
     }
 
@@ -177,8 +161,6 @@ namespace FairyGUI
 
         public string name { get; }
         public bool playing { get; private set; }
-
-        public void Play() => Play(null);
 
         // Plays from the start; onComplete runs when the transition's duration has passed.
         public void Play(PlayCompleteCallback onComplete)

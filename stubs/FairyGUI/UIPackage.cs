@@ -29,8 +29,6 @@ namespace FairyGUI
 
         UIPackage(Def def) { this.def = def; }
 
-        public string name => def.name;
-
         // The package name is the last part of the path, e.g. "Star/UI/UI_Tip" adds UI_Tip.
         public static UIPackage AddPackage(string assetPath)
         {

@@ -12,7 +12,6 @@ namespace Java
 
         public void clear() { entries.Clear(); }
         public object put(object key, object value) { object old; entries.TryGetValue(key, out old); entries[key] = value; return old; }
-        public object get(object key) { object v; return entries.TryGetValue(key, out v) ? v : null; }
     }
 
     // com.unity3d.player.UnityPlayer

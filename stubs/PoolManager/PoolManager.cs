@@ -1,5 +1,5 @@
 // Stand-in for Path-o-logical's PoolManager (PathologicalGames): SpawnPool components register by name in
-// PoolManager.Pools; Despawn deactivates an instance and keeps it for reuse.
+// PoolManager.Pools; Despawn deactivates an instance.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -15,7 +15,6 @@ namespace PathologicalGames
     public class SpawnPool : MonoBehaviour
     {
         public string poolName = string.Empty; // empty: the GameObject's name
-        readonly List<Transform> despawned = new List<Transform>();
 
         void Awake()
         {
@@ -31,7 +30,6 @@ namespace PathologicalGames
         public void Despawn(Transform instance)
         {
             instance.gameObject.SetActive(false);
-            if (!despawned.Contains(instance)) despawned.Add(instance);
         }
     }
 

@@ -17,7 +17,6 @@ namespace UnityEngine
         internal override void SetName(string value) { if (!(go is null)) go.name = value; }
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(System.Type type) => go.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     }
@@ -34,18 +33,16 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine, null);
+        public Coroutine StartCoroutine(IEnumerator routine) => EngineHost.StartCoroutine(this, routine);
 
         public Coroutine StartCoroutine(string methodName)
         {
             var m = EngineHost.FindMethod(GetType(), methodName, 0);
             if (m == null) { Debug.LogError($"Coroutine '{methodName}' couldn't be started!"); return null; }
-            return EngineHost.StartCoroutine(this, m.Invoke(this, null) as IEnumerator, methodName);
+            return EngineHost.StartCoroutine(this, m.Invoke(this, null) as IEnumerator);
         }
 
         public void StopCoroutine(Coroutine routine) => EngineHost.StopCoroutines(c => c == routine && c.owner == this);
-        public void StopCoroutine(IEnumerator routine) => EngineHost.StopCoroutines(c => c.routine == routine && c.owner == this);
-        public void StopCoroutine(string methodName) => EngineHost.StopCoroutines(c => c.method == methodName && c.owner == this);
         public void StopAllCoroutines() => EngineHost.StopCoroutines(c => c.owner == this);
 
         public void Invoke(string methodName, float time) => EngineHost.AddInvoke(this, methodName, time);
@@ -57,7 +54,6 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal string method;
         internal object wait;
         internal float resumeAt;
         internal bool done;

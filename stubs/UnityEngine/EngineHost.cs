@@ -89,12 +89,6 @@ namespace UnityEngine
         public static void TouchDown(Vector2 position) { Input.pendingDown = true; Input.touchPos = position; }
         public static void TouchUp() => Input.pendingUp = true;
 
-        // Sends OnApplicationPause(paused) to every live MonoBehaviour, as when the app goes to the background and back.
-        public static void Pause(bool paused)
-        {
-            foreach (var c in comps.ToArray()) if (c.live && c is MonoBehaviour) Send(c, "OnApplicationPause", new object[] { paused });
-        }
-
         public static void Reset()
         {
             foreach (var o in objects.ToArray()) if (o.transform.parentT is null) DestroyNow(o);
@@ -212,7 +206,7 @@ namespace UnityEngine
 
         // ---- coroutines and Invoke ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (!owner.go.Alive)
@@ -220,7 +214,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the game object '{owner.name}' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, routine = routine, method = method };
+            var co = new Coroutine { owner = owner, routine = routine };
             routines.Add(co);
             Advance(co);
             return co;
@@ -236,7 +230,7 @@ namespace UnityEngine
             var y = co.routine.Current;
             co.wait = y;
             if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
-            else if (y is IEnumerator inner) co.wait = StartCoroutine(co.owner, inner, null);
+            else if (y is IEnumerator inner) co.wait = StartCoroutine(co.owner, inner);
         }
 
         static bool Ready(Coroutine co) => co.wait switch

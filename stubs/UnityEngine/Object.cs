@@ -42,13 +42,11 @@ namespace UnityEngine
             if (!(go is null)) go.transform.root.gameObject.keep = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => Clone(original, null, false, false, default, default);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
-            => Clone(original, parent, false, true, position, rotation);
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace = false) where T : Object
-            => Clone(original, parent, instantiateInWorldSpace, false, default, default);
+        public static T Instantiate<T>(T original) where T : Object => Clone(original, false, default, default);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+            => Clone(original, true, position, rotation);
 
-        static T Clone<T>(T original, Transform parent, bool worldSpace, bool place, Vector3 pos, Quaternion rot) where T : Object
+        static T Clone<T>(T original, bool place, Vector3 pos, Quaternion rot) where T : Object
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             var src = original as GameObject ?? (original as Component)?.gameObject;
@@ -68,9 +66,8 @@ namespace UnityEngine
                 foreach (var pair in map)
                     if (pair.Key is Component c && !(c is Transform)) CopyFields(c, pair.Value, map);
                 var t = root.transform;
-                if (!(parent is null)) t.SetParent(parent, false);
                 if (place) { t.position = pos; t.rotation = rot; }
-                else if (parent is null || worldSpace) { t.position = src.transform.position; t.rotation = src.transform.rotation; }
+                else { t.position = src.transform.position; t.rotation = src.transform.rotation; }
             }
             finally { EngineHost.suspend--; }
             EngineHost.Flush();

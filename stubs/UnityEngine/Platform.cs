@@ -16,7 +16,7 @@ namespace UnityEngine
         internal static void Reset() { deltaTime = time = unscaledTime = 0; scale = 1f; }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, A = 97 }
+    public enum KeyCode { None = 0, Escape = 27 }
     public enum TouchPhase { Began, Stationary = 2, Ended, Canceled }
 
     public struct Touch
@@ -95,8 +95,7 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11,
-        LinuxPlayer = 13, WebGLPlayer = 17,
+        OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, WebGLPlayer = 17,
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }

@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         readonly byte[] data;
         internal TextAsset(byte[] data) { this.data = data; }
-        public byte[] bytes => (byte[])data.Clone();
         public string text => Decode(data);
         internal static string Decode(byte[] b) => new StreamReader(new MemoryStream(b), Encoding.UTF8, true).ReadToEnd();
     }

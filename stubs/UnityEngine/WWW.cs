@@ -8,13 +8,9 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWWForm
-    {
-        internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
-    }
+    public class WWWForm { }
 
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Task<(byte[] data, string error)> task;
@@ -34,7 +30,7 @@ namespace UnityEngine
                 if (localPath != null)
                     return Directory.Exists(localPath) ? (new byte[0], null) : (await File.ReadAllBytesAsync(localPath), null);
                 using var response = form == null ? await client.GetAsync(url)
-                    : await client.PostAsync(url, new FormUrlEncodedContent(form.fields));
+                    : await client.PostAsync(url, new FormUrlEncodedContent(new Dictionary<string, string>()));
                 var data = await response.Content.ReadAsByteArrayAsync();
                 return (data, response.IsSuccessStatusCode ? null : $"{(int)response.StatusCode} {response.ReasonPhrase}");
             }
@@ -43,9 +39,7 @@ namespace UnityEngine
 
         public bool isDone => task.IsCompleted;
         public string error => isDone ? task.Result.error : null;
-        public byte[] bytes => isDone ? task.Result.data : new byte[0];
         public string text => isDone ? TextAsset.Decode(task.Result.data) : "";
         public AssetBundle assetBundle => isDone && localPath != null ? AssetBundle.LoadFromFile(localPath) : null;
-        public void Dispose() { }
     }
 }

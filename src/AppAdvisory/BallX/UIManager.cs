@@ -12,7 +12,6 @@ namespace AppAdvisory.BallX
         public void OnReplayButton()
         {
             uiPlayAgainPanel.SetActive(false);
-            GameManager.instance.Replay();
         }
     }
 }
