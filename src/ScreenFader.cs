@@ -53,7 +53,7 @@ public class ScreenFader : MonoBehaviour
             yield return null;
         }
         SetAlpha(1);
-        // 与 SceneMgr 不用遮罩时相同的清理; Star 的界面在离开 Star 时销毁 (进入前 UIHall 刚预加载了它们)
+        // SceneMgr 不用遮罩时的清理: Star 的界面在离开 Star 时销毁 (进入前 UIHall 刚预加载了它们), 进 BallWELVELIA 前关横幅
         if (SceneManager.GetActiveScene().name == E_SceneType.Star.ToString())
         {
             UIMgr.Instance.DisposeUI_Star();
