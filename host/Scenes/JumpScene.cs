@@ -69,8 +69,7 @@ namespace Host.Scenes
             free.playerParent = playerRoot;
             free.textContent = Label("TextContent", free.transform, "免费复活");
             // The spinner sits in the ad badge: hiding the badge (a video is ready, or the revive is used) stops its polling.
-            free.imageLoadAd = Add<Image>("ImageLoadAd", free.transform);
-            free.imageLoading = Add<Image>("ImageLoading", free.imageLoadAd.transform);
+            (free.imageLoadAd, free.imageLoading) = Spinner(free.transform);
             return go;
         }
     }

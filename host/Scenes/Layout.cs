@@ -60,6 +60,13 @@ namespace Host.Scenes
             return go.transform;
         }
 
+        /// <summary>A free-revive button's ad badge with the loading spinner inside it (hiding the badge stops the spinner).</summary>
+        public static (Image, Image) Spinner(Transform button)
+        {
+            var badge = Add<Image>("ImageLoadAd", button);
+            return (badge, Add<Image>("ImageLoading", badge.transform));
+        }
+
         /// <summary>A prefab asset holding one component, as the inspector hands prefabs to scripts.</summary>
         public static T Prefab<T>(string name) where T : Component
         {

@@ -194,12 +194,5 @@ namespace Host.Scenes
             relive.textContent = Label("TextContent", relive.transform);
             (relive.imageLoadAd, relive.imageLoading) = Spinner(relive.transform);
         }
-
-        /// <summary>The ad badge with the loading spinner inside it.</summary>
-        static (Image, Image) Spinner(Transform button)
-        {
-            var badge = Add<Image>("ImageLoadAd", button);
-            return (badge, Add<Image>("ImageLoading", badge.transform));
-        }
     }
 }
