@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using BelteLio.Ads;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Sdk = AdsSdk.Activity;
 
@@ -20,9 +18,7 @@ namespace Tests
         static void Boot()
         {
             GameMgr.isHaveAds = true;
-            Load("Launch");
-            for (int i = 0; i < 600 && GameObject.Find("GamesBoxHall") == null; i++) { Frames(); Thread.Sleep(5); }
-            Frames(2);
+            BootToHall();
         }
 
         static BaseAds Channel() => (BaseAds)typeof(AdsManager).GetField("ads", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AdsManager.Instance);
@@ -45,7 +41,7 @@ namespace Tests
             Assert.Equal(new[] { "CreateBanner", "CreateInterstitial", "CreateVideo", "CreateFullVideo", "LoadBanner", "LoadInterstitial", "LoadVideo", "LoadFullVideo" },
                 Calls.Where(c => c.StartsWith("Load") || c.StartsWith("Create") && c != "CreatePay"));
             Click("GamesBoxHall/ButtonShop");
-            GameObject.Find("GamesBoxHall/ShopUI/Content/ButtonAddCoin").GetComponent<Button>().onClick.Invoke();
+            ButtonAt("GamesBoxHall/ShopUI/Content/ButtonAddCoin").onClick.Invoke();
             Assert.Equal("ShowVideo", Calls.Last(c => c.StartsWith("Show")));
             Frames(); // Reward and Close reach the listener: queued only
             Assert.Equal(0, PlayerPrefs.GetInt("Coin"));

@@ -86,6 +86,10 @@ namespace Tests
 
         protected static void Click(string path) => Xunit.Assert.True(Commands.Click(path), "click " + path);
 
+        protected static bool Shown(string path) => GameObject.Find(path) != null;
+
+        protected static UnityEngine.UI.Button ButtonAt(string path) => GameObject.Find(path).GetComponent<UnityEngine.UI.Button>();
+
         protected static string TextAt(string path) => GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
 
         protected static bool Logged(string part) => EngineHost.Log.Any(l => l.Contains(part));

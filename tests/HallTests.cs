@@ -20,8 +20,6 @@ namespace Tests
         // DateInfo caches the dates it read: a new process reads them from PlayerPrefs again.
         static void ForgetDates() => typeof(DateInfo).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
-        static Button Btn(string path) => GameObject.Find(path).GetComponent<Button>();
-        static bool Shown(string path) => GameObject.Find(path) != null;
         static string Yesterday => DateTime.Now.AddDays(-1).ToString();
 
         static void BootWithAds() { GameMgr.isHaveAds = true; BootToHall(); }
@@ -88,7 +86,7 @@ namespace Tests
             Assert.True(Shown(H + "SignUI")); // due: opened by itself
             Run(40);
             Assert.Equal("无可用视频", TextAt(Sign + "ButtonVideoSign/TextVideoSignBtn")); // no ads in this build
-            Assert.False(Btn(Sign + "ButtonVideoSign").enabled);
+            Assert.False(ButtonAt(Sign + "ButtonVideoSign").enabled);
 
             Click(Sign + "ButtonSign");
             Assert.Equal("0", TextAt(HallCoin)); // still flying
@@ -97,7 +95,7 @@ namespace Tests
             Assert.Equal("20", TextAt(HallCoin));
             Assert.Equal("已签到", TextAt(Sign + "ButtonSign/TextSignBtn"));
             Assert.Equal("已签到", TextAt(Sign + "ButtonVideoSign/TextVideoSignBtn"));
-            Assert.False(Btn(Sign + "ButtonSign").interactable || Btn(Sign + "ButtonVideoSign").interactable);
+            Assert.False(ButtonAt(Sign + "ButtonSign").interactable || ButtonAt(Sign + "ButtonVideoSign").interactable);
             Assert.Equal(new[] { true, false }, new[] { "Day1", "Day2" }.Select(d => GameObject.Find(Sign + "ToggleGroup/" + d).GetComponent<Toggle>().isOn));
 
             SignSystem.instance.Signed(null, null); // again the same day: nothing
@@ -156,16 +154,16 @@ namespace Tests
             Click(H + "ButtonShop");
             Assert.Equal("今日已获得3/5次", TextAt(Shop + "TextLookAdCount")); // today's count kept
             Assert.Equal("今日已获得0/5次", TextAt(H + "ShopUI/Content/ButtonShare/TextShareCount")); // a new day
-            Btn(Shop).onClick.Invoke(); // the video
-            Btn(Shop).onClick.Invoke(); // no video loaded now: the interstitial
+            ButtonAt(Shop).onClick.Invoke(); // the video
+            ButtonAt(Shop).onClick.Invoke(); // no video loaded now: the interstitial
             Run(1);
             Assert.Equal("40", TextAt(H + "ShopUI/Head/ImageCoin/TextCoin"));
             Assert.Equal("今日已获得5/5次", TextAt(Shop + "TextLookAdCount"));
             Assert.Equal(5, PlayerPrefs.GetInt("LookAdCount"));
-            Assert.False(Btn(Shop).interactable);
+            Assert.False(ButtonAt(Shop).interactable);
             Click(H + "ShopUI/Head/ButtonReturn");
             Click(H + "ButtonShop");
-            Assert.False(Btn(Shop).enabled);
+            Assert.False(ButtonAt(Shop).enabled);
         }
 
         [Fact]
@@ -177,7 +175,7 @@ namespace Tests
             Assert.Equal("看广告获得20", TextAt(Shop + "Text"));
             Run(1.5f);
             Assert.Equal("无可用视频", TextAt(Shop + "Text"));
-            Assert.False(Btn(Shop).enabled);
+            Assert.False(ButtonAt(Shop).enabled);
         }
 
         [Fact]

@@ -1,6 +1,4 @@
-using System.Threading;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Jump = MiniGamesJump.GameMgr;
 
@@ -18,9 +16,7 @@ namespace Tests
         {
             PlayerPrefs.SetInt("Coin", coins);
             GameMgr.isHaveAds = haveAds;
-            Load("Launch");
-            for (int i = 0; i < 600 && GameObject.Find("GamesBoxHall") == null; i++) { Frames(); Thread.Sleep(5); }
-            Run(0.5f); // the fader's fade-in ends (a click during a fade is ignored)
+            BootToHall();
             Click("GamesBoxHall/Scroll View/Viewport/Content/AreaOne/ButtonJump");
             for (int i = 0; i < 100 && Jump.Instance == null; i++) Frames();
             Frames(); // Start: the drop-in begins
@@ -48,9 +44,8 @@ namespace Tests
         // Halfway between the stages' centres (at least 0.95 apart): on neither.
         static void Fall() => Press(Ahead((Jump.Instance.NextStagePos + Jump.Instance.CurrentStage.transform.position) / 2));
 
-        static bool Shown(string path) => GameObject.Find(path) != null;
 
-        static bool Interactable(string path) => GameObject.Find(path).GetComponent<Button>().interactable;
+        static bool Interactable(string path) => ButtonAt(path).interactable;
 
         [Fact]
         public void InputWaitsForTheDropInAndCentreHitsRaiseTheReward()

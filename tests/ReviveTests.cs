@@ -1,9 +1,7 @@
 using System.Linq;
-using System.Threading;
 using MiniGames.PuzzleBall;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -19,15 +17,11 @@ namespace Tests
         {
             PlayerPrefs.SetInt("Coin", coins);
             GameMgr.isHaveAds = haveAds;
-            Load("Launch");
-            for (int i = 0; i < 600 && GameObject.Find("GamesBoxHall") == null; i++) { Frames(); Thread.Sleep(5); }
-            Run(0.5f); // let the hall's fade-in end
+            BootToHall();
             Click("GamesBoxHall/SignUI/Panel/ButtonClose"); // the day's sign-in pops up first
             Click("GamesBoxHall/Scroll View/Viewport/Content/" + hallButton);
             Run(1);
         }
-
-        static Button ButtonAt(string path) => GameObject.Find(path).GetComponent<Button>();
 
         [Fact]
         public void PaidReviveTakesThePriceDoublesItAndRefusesAShortBalance()
