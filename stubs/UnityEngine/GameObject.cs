@@ -131,19 +131,10 @@ namespace UnityEngine
             return null;
         }
 
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (var go in EngineHost.objects)
-                if (!go.destroyed && go.tag == tag && go.Alive) return go;
-            return null;
-        }
+        public static GameObject FindGameObjectWithTag(string tag) => EngineHost.objects.Find(go => Tagged(go, tag));
 
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (var go in EngineHost.objects)
-                if (!go.destroyed && go.tag == tag && go.Alive) list.Add(go);
-            return list.ToArray();
-        }
+        public static GameObject[] FindGameObjectsWithTag(string tag) => EngineHost.objects.FindAll(go => Tagged(go, tag)).ToArray();
+
+        static bool Tagged(GameObject go, string tag) => !go.destroyed && go.tag == tag && go.Alive;
     }
 }
