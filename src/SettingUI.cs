@@ -124,6 +124,7 @@ public class SettingUI : MonoBehaviour
                 imageCoin.gameObject.SetActive(false);
                 ReliveData.isLoginDaily = 1;
                 PlayerPrefs.SetInt("Login", ReliveData.isLoginDaily);
+                DateInfo.Instance.loginGameDate = System.DateTime.Now.ToString(); // kept, as SignSystem keeps dateTime: paid once a day
                 EventDispatcher.TriggerEvent<string, string, DelPositive>(GameCore.EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.LoginToGetCoin), 20), delegate
                 {
                     MiniGamesHall.UIHall.tipUI.gameObject.SetActive(false);

@@ -221,6 +221,10 @@ namespace Tests
             Assert.Equal(20, PlayerPrefs.GetInt("Coin"));
             Click(Tip + "ButtonConfirm");
             Assert.False(Shown(H + "TipUI"));
+            Click(H + "SettingUI/Head/ButtonReturn");
+            Click(H + "ButtonSetting"); // opened again in the same run: paid once only
+            Assert.False(Shown(H + "TipUI"));
+            Assert.Equal(20, PlayerPrefs.GetInt("Coin"));
 
             Click(H + "SettingUI/Content/ButtonLogin");
             Assert.Equal("是否退出登陆?", TextAt(Tip + "TextContent"));
