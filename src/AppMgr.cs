@@ -10,14 +10,15 @@ public class AppMgr : SeldeNex.EventNode
     {
         get
         {
-            return "jar://" + _innerResPath;
+            // On Android the streaming assets path already carries its jar:file:// scheme.
+            return _innerResPath.Contains("://") ? _innerResPath : "file://" + _innerResPath;
         }
     }
     public string ExternalResPathUrl
     {
         get
         {
-            return "jar://" + _externalResPath;
+            return "file://" + _externalResPath;
         }
     }
 

@@ -58,6 +58,7 @@ public class BallTQWZ_ButtonFreeRevive : MonoBehaviour {
         {
             buttonFreeRevive.image.material = null;
             buttonFreeRevive.interactable = false; // used once: stays off, as in the other games
+            imageLoadAd.gameObject.SetActive(false); // as in Awake: no spinner, so Update does not enable it again
         }
     }
 

@@ -98,7 +98,7 @@ public class ButtonFreeRevive : MonoBehaviour
 
 			if (time < ReliveData.loadAdLimitTime)
 			{
-				if (AdsManager.Instance.IsInterstitialLoaded || AdsManager.Instance.IsInterstitialLoaded)
+				if (AdsManager.Instance.IsInterstitialLoaded || AdsManager.Instance.IsVideoLoaded)
 				{
 					buttonFreeRevive.image.material = buttonVideoMaterial;
 					imageLoading.transform.localEulerAngles = new Vector3(0, 0, 0);

@@ -53,11 +53,11 @@ public class CoinSystem : MonoBehaviour {
     void InitDataOnAwake() {
         if (PlayerPrefs.HasKey("data"))
         {
-            // The day key is year, month and day joined without zero padding.
+            // The day key is year, month and day joined, month and day in two digits each.
             DateTime now = System.DateTime.Now;
             string year = now.Year.ToString();
-            string month = System.DateTime.Now.Month.ToString();
-            string day = System.DateTime.Now.Day.ToString();
+            string month = System.DateTime.Now.Month.ToString("00");
+            string day = System.DateTime.Now.Day.ToString("00");
             string yearMonthDay = year + month + day;
             if (yearMonthDay != PlayerPrefs.GetString("data"))
             {
@@ -70,7 +70,7 @@ public class CoinSystem : MonoBehaviour {
         {
             // First launch: ad clicks, the day key and the skin flag are all reset.
             PlayerPrefs.SetInt("AdsClickTimes", 0);
-            PlayerPrefs.SetString("data", System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString() + System.DateTime.Now.Day.ToString());
+            PlayerPrefs.SetString("data", System.DateTime.Now.Year.ToString() + System.DateTime.Now.Month.ToString("00") + System.DateTime.Now.Day.ToString("00"));
             PlayerPrefs.SetInt("isUpdateSkin", 0);
         }
         CoinEntity.Instance.times = PlayerPrefs.GetInt("AdsClickTimes");

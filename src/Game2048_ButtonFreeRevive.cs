@@ -78,7 +78,7 @@ public class Game2048_ButtonFreeRevive : MonoBehaviour
 			imageLoadAd.gameObject.SetActive (true);
 		}
 
-		if (GameMgr.isHaveAds && BelteLio.Ads.AdsManager.Instance.IsFullVideoLoaded) {
+		if (GameMgr.isHaveAds && !BelteLio.Ads.AdsManager.Instance.IsFullVideoLoaded) {
 			BelteLio.Ads.AdsManager.Instance.LoadFullVideo ();
 		}
 	}

@@ -34,7 +34,7 @@ public class PathHelper
         }
         else
         {
-            return Application.streamingAssetsPath;
+            return Application.streamingAssetsPath + "/";
         }
     }
 }

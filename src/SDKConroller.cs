@@ -93,7 +93,10 @@ public class SDKConroller : MonoBehaviour {
 
     public void ShowPopupAdOrVideo(bool isRewardVideo = true, Action finishHandle = null, Action notFinishHandle = null)
     {
-        SELVADORAds.ShowInterstitialForSafe(null);
+        if (isRewardVideo)
+            SELVADORAds.ShowVideoForForce(finishHandle);
+        else
+            SELVADORAds.ShowInterstitialForSafe(finishHandle);
 
     }
 

@@ -76,6 +76,7 @@ public class SettingUI : MonoBehaviour
             MiniGamesHall.UIHall.tipUI.gameObject.SetActive(true);
             EventDispatcher.TriggerEvent<string, string, DelPositive, DelNegative>(GameCore.EMessageType.ShowTip, LanguageDefine.Get(LanguageKey.Tips), LanguageDefine.Get(LanguageKey.QuitLanding), delegate {
                 ReliveData.isLogin = false;
+                PlayerPrefs.SetInt("IsLogin", 0); // saved too: OnEnable logs in again from it
                 // Puts back the logged-out labels and the coin reward icons.
                 buttonLogin.GetComponentInChildren<Text>().text = LanguageDefine.Get(LanguageKey.LandingToGet);
                 buttonLogin.transform.Find("Text").GetComponent<Text>().text = LanguageDefine.Get(LanguageKey.Landing);

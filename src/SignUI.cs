@@ -374,9 +374,8 @@ public class SignUI : MonoBehaviour
                 //如果当前时间大于限定时间 就将弹窗置为原样 按钮永久置灰
                 textVideoSignBtn.text = LanguageDefine.Get(LanguageKey.NoVideo);
                 imageLoading.gameObject.SetActive(false);
-                // Disabling the component, rather than setting interactable, leaves it unusable
-                // until something enables it again. OnEnable does not do this.
-                buttonVideoSign.enabled = false;
+                // Greyed, not disabled: OnEnable makes it interactable again on a later claimable day.
+                buttonVideoSign.interactable = false;
 
             }
         }

@@ -74,14 +74,14 @@ public class TipUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Only the positive and negative listeners are cleared here. The confirm listener is cleared
-    /// in OnDisable, so showing ShowDialog twice while the dialog stays active stacks the confirm
-    /// callbacks.
+    /// Every button's listeners are cleared first, so a second ShowDialog while the dialog stays
+    /// active replaces the confirm callback instead of stacking it.
     /// </summary>
     void ShowDialog(string title, string content, DelPositive positive=null)
     {
         buttonPositive.onClick.RemoveAllListeners();
         buttonNegative.onClick.RemoveAllListeners();
+        buttonConfirm.onClick.RemoveAllListeners();
         buttonPositive.gameObject.SetActive(false);
         buttonNegative.gameObject.SetActive(false);
         buttonConfirm.gameObject.SetActive(true);
@@ -160,9 +160,11 @@ public class TipUI : MonoBehaviour
     void OnDestroy()
     {
         GameMgr.Instance.WindowLists.Remove(gameObject);
-        // Only the ShowTip listener is removed here; the other three subscriptions made in Awake
-        // stay registered.
+        // Every subscription made in Awake is removed, so no message reaches a destroyed dialog.
+        EventDispatcher.RemoveListener<string, string>(GameCore.EMessageType.InitTipButtonText, InitTipButtontext);
         EventDispatcher.RemoveListener<string, string, DelPositive, DelNegative>(GameCore.EMessageType.ShowTip, ShowTip);
+        EventDispatcher.RemoveListener<string, string,DelPositive>(GameCore.EMessageType.ShowDialog, ShowDialog);
+        EventDispatcher.RemoveListener(GameCore.EMessageType.CloseTip, CloseTip);
     }
 
 }

@@ -76,6 +76,7 @@ public class Tower_ButtonFreeRevive : MonoBehaviour
             //按钮变灰
             buttonFreeRevive.image.material = null;
             buttonFreeRevive.interactable = false; // used once: stays off, as in the other games
+            this.imageLoadAd.gameObject.SetActive(false); // as in Awake: no spinner, so Update does not enable it again
         }
     }
 

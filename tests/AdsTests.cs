@@ -195,7 +195,11 @@ namespace Tests
             Assert.Equal("登陆失败", UITip.Instance.contentPane.GetChild("LabelTip").asTextField.text);
 
             sdk.RecordEventValue(default, new Dictionary<string, string> { { "level", "3" } });
-            Assert.Equal("ShowInterstitial", Shown(() => sdk.ShowPopupAdOrVideo()));
+            int rewarded = 0;
+            Assert.Equal("ShowFullVideo", Shown(() => sdk.ShowPopupAdOrVideo(true, () => rewarded++)));
+            Frames(2);
+            Assert.Equal(1, rewarded);
+            Assert.Equal("ShowInterstitial", Shown(() => sdk.ShowPopupAdOrVideo(false)));
         }
     }
 }

@@ -31,6 +31,9 @@ namespace Tests
             Layouts.RegisterAll();
         }
 
+        static readonly FieldInfo FirstPanel = typeof(MiniGamesHall.UIHall).GetField("IsFirstPanel", BindingFlags.NonPublic | BindingFlags.Static);
+        static readonly object FirstPanelAtStart = FirstPanel.GetValue(null);
+
         /// <summary>The program's statics that the jobs read, as a fresh process has them (they outlive EngineHost.Reset).</summary>
         static void ResetProgramStatics()
         {
@@ -41,6 +44,7 @@ namespace Tests
             SELVADORAds.Reset();
             SELVADORAds.ads = null;
             typeof(DateInfo).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            FirstPanel.SetValue(null, FirstPanelAtStart);
             ReliveData.reliveTime = 1;
             ReliveData.isRelive = ReliveData.isLogin = ReliveData.isBallTQWZRelive = ReliveData.isGame2048Relive = ReliveData.isGameSnakeRelive = false;
             ReliveData.game2048Score = 0;

@@ -32,7 +32,7 @@ namespace Tests
             PlayerPrefs.SetInt("GameId", 7);
             PlayerPrefs.SetInt("Coin", 50);
             BootToHall();
-            Assert.Equal(DateTime.Now.ToString("yyyyMd"), PlayerPrefs.GetString("data"));
+            Assert.Equal(DateTime.Now.ToString("yyyyMMdd"), PlayerPrefs.GetString("data"));
             Assert.Equal(0, PlayerPrefs.GetInt("isUpdateSkin"));
             Assert.True(CoinSystem.dicUnLockedGame[EGameId.Snake]);
             Assert.False(CoinSystem.dicUnLockedGame[EGameId.TQWZ]);
@@ -55,7 +55,7 @@ namespace Tests
                 "AreaOne/ButtonSnake Snake AreaOne/ButtonPuzzleBall PuzzleBall_SelectLevel AreaTwo/ButtonTQWZ BallTQWZ AreaTwo/ButtonWELVELIA BallWELVELIA " +
                 "AreaTwo/ButtonTower Tower AreaThree/ButtonKXTYT KXTYT AreaThree/ButtonQCZJ QCZJ AreaThree/ButtonQCYX QCYX AreaThree/ButtonBLOCK BLOCK " +
                 "AreaThree/ButtonCANDY CANDY AreaThree/ButtonBICYCLE BICYCLE").Split(' ').Chunk(2).Select(p => ("Scroll View/Viewport/Content/" + p[0], p[1]))
-                .Concat(new[] { ("JumpHall/ButtonJump", "JumpNew"), ("MainUI/ButtonJump", "JumpNew"), ("MainUI/ButtonSnake", "Snake"),
+                .Concat(new[] { ("FirstPanel/JumpBtn", "JumpNew"), ("JumpHall/ButtonJump", "JumpNew"), ("MainUI/ButtonJump", "JumpNew"), ("MainUI/ButtonSnake", "Snake"),
                     ("MainUI/ButtonGame2048", "Game2048"), ("MainUI/ButtonTower", "Tower") }).ToArray();
             BootToHall();
             // The games themselves are other jobs: blank scenes here, but Star keeps its layout (it shows the preloaded window).
@@ -73,6 +73,10 @@ namespace Tests
                 Load("Hall");
                 Frames();
             }
+            Click(H + "FirstPanel/MoreBtn"); // closed for the rest of the run
+            Load("Hall");
+            Frames();
+            Assert.False(Shown(H + "FirstPanel"));
 
             UIHall.instance.OnItemClick("x");
             Assert.True(UITip.Instance.isShowing);
@@ -86,7 +90,7 @@ namespace Tests
             Assert.True(Shown(H + "SignUI")); // due: opened by itself
             Run(40);
             Assert.Equal("无可用视频", TextAt(Sign + "ButtonVideoSign/TextVideoSignBtn")); // no ads in this build
-            Assert.False(ButtonAt(Sign + "ButtonVideoSign").enabled);
+            Assert.False(ButtonAt(Sign + "ButtonVideoSign").interactable);
 
             Click(Sign + "ButtonSign");
             Assert.Equal("0", TextAt(HallCoin)); // still flying
@@ -100,6 +104,12 @@ namespace Tests
 
             SignSystem.instance.Signed(null, null); // again the same day: nothing
             Assert.Equal(20, PlayerPrefs.GetInt("Coin"));
+            PlayerPrefs.SetString("DateTime", Yesterday); // the window reopened on the next day: the video sign can be pressed again
+            ForgetDates();
+            Click(Sign + "ButtonClose");
+            Click(H + "ButtonClaim");
+            Click(Sign + "ButtonVideoSign");
+            Click(Sign + "ButtonSign");
             ForgetDates();
             Load("Hall"); // a later start the same day: not due
             Frames();
@@ -226,20 +236,21 @@ namespace Tests
             Assert.False(Shown(H + "TipUI"));
             Assert.Equal(20, PlayerPrefs.GetInt("Coin"));
 
-            Click(H + "SettingUI/Content/ButtonLogin");
-            Assert.Equal("是否退出登陆?", TextAt(Tip + "TextContent"));
-            Click(Tip + "ButtonPositive");
-            Assert.Equal("登陆FB获得", TextAt(Login + "TextContent"));
-            Assert.Equal("登陆", TextAt(Login + "Text"));
-            Assert.True(Shown(Login + "Content/TextCoin"));
-
             ForgetDates(); // a later start the same day: no second bonus
             Load("Hall");
             Frames();
-            int coins = CoinEntity.Instance.coin;
             Click(H + "ButtonSetting");
             Assert.False(Shown(H + "TipUI"));
-            Assert.Equal(coins, CoinEntity.Instance.coin);
+            Assert.Equal(20, CoinEntity.Instance.coin);
+
+            Click(H + "SettingUI/Content/ButtonLogin");
+            Assert.Equal("是否退出登陆?", TextAt(Tip + "TextContent"));
+            Click(Tip + "ButtonPositive");
+            Click(H + "SettingUI/Head/ButtonReturn");
+            Click(H + "ButtonSetting"); // reopened: still logged out
+            Assert.Equal("登陆FB获得", TextAt(Login + "TextContent"));
+            Assert.Equal("登陆", TextAt(Login + "Text"));
+            Assert.True(Shown(Login + "Content/TextCoin"));
         }
 
         [Fact]
@@ -286,11 +297,13 @@ namespace Tests
 
             UIHall.tipUI.gameObject.SetActive(true);
             Assert.Equal("内容", TextAt(Tip + "TextContent")); // reset when closed
-            EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, "T", "D", null);
+            EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, "T", "D", () => got.Add("first"));
+            EventDispatcher.TriggerEvent<string, string, DelPositive>(EMessageType.ShowDialog, "T", "D", null); // replaces the first
             Assert.False(Shown(Tip + "ButtonPositive") || Shown(Tip + "ButtonNegative"));
             Assert.Equal("好", TextAt(Tip + "ButtonConfirm/Text"));
             Click(Tip + "ButtonConfirm");
             Assert.False(Shown(H + "TipUI"));
+            Assert.DoesNotContain("first", got);
         }
 
         [Fact]

@@ -39,6 +39,9 @@ namespace Tests
             Assert.Null(GameObject.Find("Canvas/UIPlayAgainPanel"));
 
             tower.GameOver();
+            BelteLio.Ads.AdsManager.Instance.LoadVideo(); // a video loads only now: the free revive stays off after a revive
+            Frames();
+            Assert.False(ButtonAt(Panel + "ButtonFreeRevive").interactable);
             Assert.Equal("是否花费40金币进行复活", TextAt(Panel + "ButtonRelive/TextContent"));
             Click(Panel + "ButtonRelive");
             CoinEntity.Instance.coin = 30; // the balance drops while the tip is open: checked again on confirm
@@ -60,9 +63,12 @@ namespace Tests
         [Fact]
         public void PaidReviveIn2048ReloadsTheSceneGoingOnFromTheScoreWithoutAFreeRevive()
         {
-            Enter("AreaOne/Button2048", 100);
+            Enter("AreaOne/Button2048", 100, haveAds: true);
+            BelteLio.Ads.AdsManager.Instance.ShowFullVideo(null); // the full video was watched: the panel asks for another
+            int loads = AdsSdk.Activity.Current.Calls.Count(c => c == "LoadFullVideo");
             GameMgr2048.instance.AddScore(128);
             GameMgr2048.instance.GameOver();
+            Assert.Equal(loads + 1, AdsSdk.Activity.Current.Calls.Count(c => c == "LoadFullVideo"));
             Click(Panel + "ButtonRelive");
             Click(Tip + "ButtonPositive");
             Run(1);
@@ -168,6 +174,11 @@ namespace Tests
             Assert.NotNull(GameObject.Find("Board/Hint"));
             Run(3.1f);
             Assert.Null(GameObject.Find("Board/Hint"));
+
+            BelteLio.Ads.AdsManager.Instance.ShowInterstitial(null); // the interstitial was just used: only the videos are ready
+            GameObject.Find("Canvas").transform.Find("UIPlayerAgainPanel").gameObject.SetActive(true); // as a level's fail shows it
+            Frames();
+            Assert.Null(GameObject.Find("Canvas/UIPlayerAgainPanel/ButtonFreeRevive/ImageLoadAd")); // a video is ready: no more waiting
         }
     }
 }

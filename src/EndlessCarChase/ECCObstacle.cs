@@ -86,7 +86,7 @@ namespace EndlessCarChase
                 }
 
                 // Create the car's hit effect at this object's position.
-                if (other.GetComponent<ECCCar>().health - damage > 0 && other.GetComponent<ECCCar>().hitEffect)
+                if (other.GetComponent<ECCCar>().health > 0 && other.GetComponent<ECCCar>().hitEffect)
                     Instantiate(other.GetComponent<ECCCar>().hitEffect, transform.position, transform.rotation);
 
                 // Create this obstacle's hit effect at this object's position.

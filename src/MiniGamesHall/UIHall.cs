@@ -16,7 +16,7 @@ namespace MiniGamesHall
         /// This is static, so closing the first panel with MoreBtn keeps it hidden on later visits
         /// to the hall during the same run.
         /// </summary>
-        private static bool IsFirstPanel = false;
+        private static bool IsFirstPanel = true;
         private static string platform = "huawei";
         public UnityEngine.Transform signUI;
         public UnityEngine.Transform shopUI;
