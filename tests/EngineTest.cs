@@ -43,7 +43,7 @@ namespace Tests
             SELVADORAds.SetPass(false); SELVADORAds.SetPayAds(false); SELVADORAds.SetNative(false); SELVADORAds.SetPayOffline(false);
             SELVADORAds.Reset();
             SELVADORAds.ads = null;
-            typeof(DateInfo).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            ForgetDates();
             FirstPanel.SetValue(null, FirstPanelAtStart);
             ReliveData.reliveTime = 1;
             ReliveData.isRelive = ReliveData.isLogin = ReliveData.isBallTQWZRelive = ReliveData.isGame2048Relive = ReliveData.isGameSnakeRelive = false;
@@ -53,6 +53,9 @@ namespace Tests
             Tools.isBug = false;
             Tools.Msg.Clear();
         }
+
+        /// <summary>DateInfo caches the dates it read: a new process reads them from PlayerPrefs again.</summary>
+        protected static void ForgetDates() => typeof(DateInfo).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
         protected static void Frames(int count = 1)
         {

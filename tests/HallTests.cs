@@ -17,9 +17,6 @@ namespace Tests
         const string H = "GamesBoxHall/", Sign = H + "SignUI/Panel/", Tip = H + "TipUI/Panel/", HallCoin = H + "ImageCoin/TextCoin";
         const string Shop = H + "ShopUI/Content/ButtonAddCoin/", Store = H + "StoreUI/", Login = H + "SettingUI/Content/ButtonLogin/";
 
-        // DateInfo caches the dates it read: a new process reads them from PlayerPrefs again.
-        static void ForgetDates() => typeof(DateInfo).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-
         static string Yesterday => DateTime.Now.AddDays(-1).ToString();
 
         static void BootWithAds() { GameMgr.isHaveAds = true; BootToHall(); }
