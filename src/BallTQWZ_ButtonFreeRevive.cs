@@ -57,8 +57,8 @@ public class BallTQWZ_ButtonFreeRevive : MonoBehaviour {
         if (ReliveData.isRelive == true)
         {
             buttonFreeRevive.image.material = null;
-            buttonFreeRevive.interactable = false; // used once: stays off, as in the other games
-            imageLoadAd.gameObject.SetActive(false); // as in Awake: no spinner, so Update does not enable it again
+            buttonFreeRevive.interactable = false; // the one revive is used: the button stays off
+            imageLoadAd.gameObject.SetActive(false); // no spinner, so Update does not enable it again
         }
     }
 

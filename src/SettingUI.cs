@@ -120,12 +120,12 @@ public class SettingUI : MonoBehaviour
                 MiniGamesHall.UIHall.tipUI.gameObject.SetActive(true);
                 // This adds to the coin value directly rather than through CoinSystem.
                 CoinEntity.Instance.coin += 20;
-                PlayerPrefs.SetInt("Coin", CoinEntity.Instance.coin); // kept, as AddCoin does: the hall reads the balance back from it
+                PlayerPrefs.SetInt("Coin", CoinEntity.Instance.coin); // the hall reads the balance back from it, as after AddCoin
                 textCoin.gameObject.SetActive(false);
                 imageCoin.gameObject.SetActive(false);
                 ReliveData.isLoginDaily = 1;
                 PlayerPrefs.SetInt("Login", ReliveData.isLoginDaily);
-                DateInfo.Instance.loginGameDate = System.DateTime.Now.ToString(); // kept, as SignSystem keeps dateTime: paid once a day
+                DateInfo.Instance.loginGameDate = System.DateTime.Now.ToString(); // paid once a day, as SignSystem does with dateTime
                 EventDispatcher.TriggerEvent<string, string, DelPositive>(GameCore.EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.LoginToGetCoin), 20), delegate
                 {
                     MiniGamesHall.UIHall.tipUI.gameObject.SetActive(false);

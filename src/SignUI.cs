@@ -374,7 +374,7 @@ public class SignUI : MonoBehaviour
                 //如果当前时间大于限定时间 就将弹窗置为原样 按钮永久置灰
                 textVideoSignBtn.text = LanguageDefine.Get(LanguageKey.NoVideo);
                 imageLoading.gameObject.SetActive(false);
-                // Greyed, not disabled: OnEnable makes it interactable again on a later claimable day.
+                // OnEnable makes it interactable again on a later claimable day.
                 buttonVideoSign.interactable = false;
 
             }

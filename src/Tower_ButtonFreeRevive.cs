@@ -75,8 +75,8 @@ public class Tower_ButtonFreeRevive : MonoBehaviour
         {
             //按钮变灰
             buttonFreeRevive.image.material = null;
-            buttonFreeRevive.interactable = false; // used once: stays off, as in the other games
-            this.imageLoadAd.gameObject.SetActive(false); // as in Awake: no spinner, so Update does not enable it again
+            buttonFreeRevive.interactable = false; // the one revive is used: the button stays off
+            this.imageLoadAd.gameObject.SetActive(false); // no spinner, so Update does not enable it again
         }
     }
 

@@ -75,7 +75,7 @@ public class UnlockLevelUI : MonoBehaviour
             // The coins are subtracted on CoinEntity directly rather than through
             // CoinSystem.SubCoin, which the revive buttons use.
             CoinEntity.Instance.coin -= Prefs.currentLevel / 10 * ReliveData.reliveCoin;
-            PlayerPrefs.SetInt("Coin", CoinEntity.Instance.coin); // kept, as SubCoin does: the hall reads the balance back from it
+            PlayerPrefs.SetInt("Coin", CoinEntity.Instance.coin); // the hall reads the balance back from it, as after SubCoin
             //标记当前关卡已经解锁        
             PlayerPrefs.SetInt("PuzzleBallLevel", Prefs.currentLevel);
             //弹出提示框

@@ -34,7 +34,7 @@ namespace Tests
         static readonly FieldInfo FirstPanel = typeof(MiniGamesHall.UIHall).GetField("IsFirstPanel", BindingFlags.NonPublic | BindingFlags.Static);
         static readonly object FirstPanelAtStart = FirstPanel.GetValue(null);
 
-        /// <summary>The program's statics that the jobs read, as a fresh process has them (they outlive EngineHost.Reset).</summary>
+        /// <summary>The program's statics that the scripts read, as a fresh process has them (they outlive EngineHost.Reset).</summary>
         static void ResetProgramStatics()
         {
             EventDispatcher.Cleanup();

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The hall's jobs from the start: coins, entering games, sign-in, shop, store, settings, tip, back and quit, small parts.</summary>
+    /// <summary>The hall from the start: coins, entering games, sign-in, shop, store, settings, tip, back and quit, small parts.</summary>
     public class HallTests : EngineTest
     {
         const string H = "GamesBoxHall/", Sign = H + "SignUI/Panel/", Tip = H + "TipUI/Panel/", HallCoin = H + "ImageCoin/TextCoin";
@@ -55,7 +55,7 @@ namespace Tests
                 .Concat(new[] { ("FirstPanel/JumpBtn", "JumpNew"), ("JumpHall/ButtonJump", "JumpNew"), ("MainUI/ButtonJump", "JumpNew"), ("MainUI/ButtonSnake", "Snake"),
                     ("MainUI/ButtonGame2048", "Game2048"), ("MainUI/ButtonTower", "Tower") }).ToArray();
             BootToHall();
-            // The games themselves are other jobs: blank scenes here, but Star keeps its layout (it shows the preloaded window).
+            // The games themselves are tested elsewhere: blank scenes here, but Star keeps its layout (it shows the preloaded window).
             foreach (var scene in buttons.Select(b => b.Item2).Where(s => s != "Star").Distinct())
                 EngineHost.RegisterScene(scene, () => new GameObject(scene + "Root"));
             foreach (var (button, scene) in buttons)

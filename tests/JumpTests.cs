@@ -118,7 +118,7 @@ namespace Tests
         [Fact]
         public void RevivesOnceAfterAVideoThenWithCoinsWhileTheyLast()
         {
-            EnterJump(coins: 30, haveAds: true); // the first commit ships the switch off, which closes every video gate
+            EnterJump(coins: 30, haveAds: true); // GameMgr.isHaveAds is off in the code, which closes every video gate
             Run(1.5f);
             Press(1.4f);
             Vector3 stood = MiniGamesJump.JumpPlayer.beforePos;

@@ -20,7 +20,7 @@ namespace Tests
         readonly string resourcesRoot = EngineHost.ResourcesRoot;
         public void Dispose() => EngineHost.ResourcesRoot = resourcesRoot;
 
-        // GameMgr.StartGame adds ResMgr; a library job adds it directly.
+        // GameMgr.StartGame adds ResMgr; these tests add it directly.
         static ResMgr AddResMgr() => new GameObject("GameMgr").AddComponent<ResMgr>();
 
         // Own res and ver lists (and blank asset files) in a Resources folder under DataRoot, StreamingAssets beside it.

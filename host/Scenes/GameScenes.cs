@@ -1,7 +1,7 @@
-// The other games' scenes whose scripts are in the first commit: "Star" (star matching, FairyGUI windows),
+// The other games' scenes whose scripts are in src/: "Star" (star matching, FairyGUI windows),
 // "MineMenu" (mines board), "QCZJ" (the endless car chase), "QCYX" (car addons showroom), "BLOCK" (block
-// puzzle) and "BICYCLE". The hall's other keys (KXTYT, Perish, KnifeHome, CANDY...) have none of the first
-// commit's scripts and stay unregistered: they load empty and `key escape` goes back to the hall.
+// puzzle) and "BICYCLE". The hall's other keys (KXTYT, Perish, KnifeHome, CANDY...) have no scripts
+// in src/ and stay unregistered: they load empty and `key escape` goes back to the hall.
 using block_Puzzle;
 using EndlessCarChase;
 using MiniGamesMine;

@@ -23,7 +23,7 @@ namespace Host.Scenes
             gameMgr.GoEventMgr = EngineHost.CreatePrefab("EventMgr");
             gameMgr.AudioBtnClick = new AudioClip { name = "AudioBtnClick" }; // blank placeholder
             // Native ads ticked: with it off (and GameMgr.isHaveAds off) SignUI and ShopUI hide their
-            // ad buttons and then read their labels, which throws (SignUI.cs:308, ShopUI.cs:250).
+            // ad buttons and then read their labels, which throws.
             root.AddComponent<AdsManager>().isHaveNative = true;
             // The fade mask: ScreenFader fades the Image on its own object.
             var fader = Obj("ScreenFader", root.transform);

@@ -1,4 +1,4 @@
-// Scenes of the games whose revive, hint and level-unlock buttons are in the first commit: Game2048,
+// Scenes of the games whose revive, hint and level-unlock buttons are in src/: Game2048,
 // BallTQWZ, BallWELVELIA, Snake, Tower, PuzzleBall_SelectLevel and PuzzleBall_Main. Each holds the game's
 // manager, its game-over (play-again) panel with the buttons, and the TipUI dialog the buttons open.
 // A free-revive button's spinner (ImageLoading) sits in its ad badge (ImageLoadAd): hiding the badge stops
@@ -172,7 +172,7 @@ namespace Host.Scenes
         }
 
         // The hint button is on the game screen; the play-again panel (shown by a level's fail, whose
-        // script is not in the first commit) holds the two generic free-revive buttons.
+        // script is not in src/) holds the two generic free-revive buttons.
         static void PuzzleBallMain()
         {
             var board = Add<Board>("Board");
