@@ -22,7 +22,6 @@ public class CoinSystem : MonoBehaviour {
 
         // The static tables are built once per process and survive scene reloads.
         if (dicUnLockedGameCfg ==null) {
-            dicUnLockedGameCfg = new Dictionary<string, Dictionary<string, string>>();
             dicUnLockedGameCfg = CfgReader.LoadCfgDataFormCSV("UnLockedGameCfg");
         }
         if (dicUnLockedGame == null) {
@@ -175,6 +174,6 @@ public class CoinSystem : MonoBehaviour {
     public bool CheckCoin(EGameId eGameId) {
         // Same price lookup as UnLocked. A balance equal to the price is enough.
         int price = int.Parse(CfgReader.ReadCfg("Price", (int)eGameId+1, dicUnLockedGameCfg));
-        return CoinEntity.Instance.coin >= price ? true : false; 
+        return CoinEntity.Instance.coin >= price;
     }
 }

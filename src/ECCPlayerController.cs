@@ -39,7 +39,7 @@ public class ECCPlayerController : MonoBehaviour, IPointerDownHandler, IPointerU
             }
             else
             {
-                num = num = Mathf.Clamp(num, 0, 1);
+                num = Mathf.Clamp(num, 0, 1);
                 num += Time.deltaTime;
             }
 

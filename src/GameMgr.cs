@@ -105,8 +105,7 @@ public class GameMgr : MonoBehaviour
         gameObject.AddComponent<ResMgr>();
         gameObject.AddComponent<UIMgr>();
         gameObject.AddComponent<SoundMgr>();
-        GameObject _goCommonObj = Instantiate(GoEventMgr);
-        _goCommonObj.AddComponent<EventMgr>();
+        Instantiate(GoEventMgr).AddComponent<EventMgr>();
     }
 
     void Start()

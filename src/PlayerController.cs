@@ -17,8 +17,7 @@ public class PlayerController : MonoBehaviour
 			Destroy (other.gameObject);
 			
 	 		//cache sound 
-			AudioSource ssSource = GetComponent<AudioSource>(); 
-			ssSource.Play(); 
+			GetComponent<AudioSource>().Play(); 
 
 			GameObject.FindGameObjectWithTag("GameController").SendMessage("AddScore");
 		}

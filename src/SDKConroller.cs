@@ -25,7 +25,7 @@ public class SDKConroller : MonoBehaviour {
         get {
             if (_instance == null)
             {
-                var go = new GameObject("SDKConntroller");
+                var go = new GameObject(JavaInvokeUnityGoName);
                 _instance = go.AddComponent<SDKConroller>();
                 // Keeps this one object, and with it the bridge, alive when scenes change.
                 DontDestroyOnLoad(go);

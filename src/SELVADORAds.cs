@@ -24,13 +24,11 @@ public static class SELVADORAds
     {
         get
         {
+            if (_ads == null)
             {
-                if (_ads == null)
-                {
-                    _ads = AdsManager.Instance;
-                }
-                return _ads;
+                _ads = AdsManager.Instance;
             }
+            return _ads;
         }
         set
         {

@@ -15,8 +15,7 @@ public class SceneMgr : MonoBehaviour
     {
         // Enum.Parse throws when the name matches no E_SceneType member, and names are case
         // sensitive.
-        E_SceneType _sceneType = (E_SceneType)System.Enum.Parse(typeof(E_SceneType), sceneName);
-        LoadSceneAsync(_sceneType, useScreenFader);
+        LoadSceneAsync((E_SceneType)System.Enum.Parse(typeof(E_SceneType), sceneName), useScreenFader);
     }
 
     public void LoadSceneAsync(E_SceneType sceneType, bool useScreenFader = true)

@@ -112,7 +112,7 @@ public class ShopUI : MonoBehaviour
         {
             if (!SELVADORAds.IsHaveNative)
             {
-                Ads.gameObject.SetActive(false);
+                Ads.SetActive(false);
             }
         }
     }
@@ -144,10 +144,10 @@ public class ShopUI : MonoBehaviour
         UIHall.instance.coinEffect.gameObject.SetActive(true);
         // Coin totals refresh only when the coin animation ends, so the number changes as the
         // coins land.
-        CoinsEffect.instance.Play(buttonShare.transform, UIHall.instance.imageCoin, new Action(() => {
+        CoinsEffect.instance.Play(buttonShare.transform, UIHall.instance.imageCoin, () => {
             EventDispatcher.TriggerEvent<int>(EMessageType.InitShopCoin, CoinEntity.Instance.coin);
             EventDispatcher.TriggerEvent(EMessageType.InitCoin);
-        }));
+        });
         // The share label updates right away, without waiting for the animation.
         EventDispatcher.TriggerEvent<int>(EMessageType.InitShareCount, ReliveData.shareCount);
     }

@@ -18,7 +18,7 @@ public class StartGame : MonoBehaviour
 		// Without a prefab assigned nothing is created and only a log line is written.
 		if ( GameManagerPrefab!=null) {
 			//实例化管理器
-			GameObject instance = GameObject.Instantiate (GameManagerPrefab) as GameObject;
+			GameObject instance = GameObject.Instantiate (GameManagerPrefab);
 			//修改预设体名称
 			instance.name = GameManagerPrefab.name;			
 		} else {

@@ -100,7 +100,7 @@ public class StoreUI : MonoBehaviour
 	{
 		buttonHome.onClick.AddListener(delegate
 		{
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 		});
 		buttonMoveAds.onClick.AddListener(delegate
 		{
@@ -110,7 +110,7 @@ public class StoreUI : MonoBehaviour
 				SELVADORAds.SetPayAds(true);
 				buttonMoveAds.enabled = false;
 				AdsManager.Instance.CloseBanner();
-				ads.SetActive(value: false);
+				ads.SetActive(false);
 			}, null);
 		});
 		buttonClickAds.onClick.AddListener(delegate
@@ -250,13 +250,11 @@ public class StoreUI : MonoBehaviour
 
 	private GameObject FindChild(string name)
 	{
-		Transform[] componentsInChildren = GetComponentsInChildren<Transform>();
-		Transform[] array = componentsInChildren;
-		foreach (Transform transform in array)
+		foreach (Transform child in GetComponentsInChildren<Transform>())
 		{
-			if (transform.name == name)
+			if (child.name == name)
 			{
-				return transform.gameObject;
+				return child.gameObject;
 			}
 		}
 		return null;
@@ -272,8 +270,7 @@ public class StoreUI : MonoBehaviour
 
 	private void LoadAds()
 	{
-		bool flag = DateInfo.Instance.CheckLookAdDateTime();
-		if (flag)
+		if (DateInfo.Instance.CheckLookAdDateTime())
 		{
 			if (SELVADORAds.IsVideoLoaded())
 			{

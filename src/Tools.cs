@@ -29,8 +29,7 @@ public class Tools : MonoBehaviour
         {
             if (data == null)
             {
-                GameObject obj = new GameObject();
-                data = obj.AddComponent<Text>();
+                data = new GameObject().AddComponent<Text>();
                 data.font = font;
                 data.color = Color.black;
                 data.fontSize = 60;

@@ -15,7 +15,7 @@ namespace BelteLio
 			if (GameManagerPrefab != null)
 			{
 				//实例化管理器
-				GameObject instance = GameObject.Instantiate(GameManagerPrefab) as GameObject;
+				GameObject instance = GameObject.Instantiate(GameManagerPrefab);
 				//修改预设体名称
 				instance.name = GameManagerPrefab.name;
 			}

@@ -138,7 +138,7 @@ namespace EndlessCarChase
             magnet = player.transform.Find("Magnet").gameObject;
             BtnSetActiveFalse();
             StartCoroutine(IEMagnet());      
-            magnet.gameObject.SetActive(true);
+            magnet.SetActive(true);
             SkillISUsing = true;
         }
         /// <summary>
@@ -147,9 +147,9 @@ namespace EndlessCarChase
         /// <returns></returns>
         IEnumerator IEMagnet()
         {
-            magnet.gameObject.SetActive(true);
+            magnet.SetActive(true);
             yield return new WaitForSeconds(skillTime);
-            magnet.gameObject.SetActive(false);
+            magnet.SetActive(false);
         }
         public void InvincibleSkill()
         {
@@ -216,7 +216,7 @@ namespace EndlessCarChase
             SkillISUsing = false;
             SkillIsOK = false;
             magnet = player.transform.Find("Magnet").gameObject;
-            magnet.gameObject.SetActive(false);
+            magnet.SetActive(false);
             if (player.GetComponentInChildren<MeshRenderer>())
                 foreach (var material in player.GetComponentInChildren<MeshRenderer>().materials)
                 {

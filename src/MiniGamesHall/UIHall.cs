@@ -72,12 +72,12 @@ namespace MiniGamesHall
 
 
             FirstPanel = transform.Find("FirstPanel");
-            FirstPanel.transform.Find("JumpBtn").GetComponent<Button>().onClick.AddListener(() =>
+            FirstPanel.Find("JumpBtn").GetComponent<Button>().onClick.AddListener(() =>
             {
                 OnItemClick("jump");
             });
 
-            FirstPanel.transform.Find("MoreBtn").GetComponent<Button>().onClick.AddListener(() =>
+            FirstPanel.Find("MoreBtn").GetComponent<Button>().onClick.AddListener(() =>
             {
                 FirstPanel.gameObject.SetActive(false);
                 

@@ -123,8 +123,7 @@ namespace MiniGamesJump
             _envColor[2] = new Color(0.745f, 0.858f, 0.764f);
             _envColor[3] = new Color(0.910f, 0.792f, 0.796f);
 
-            var pg_jumpArriveCenter = Resources.Load<GameObject>("Jump/JumpArriveCenter");
-            _goArriveCenterTip = Instantiate(pg_jumpArriveCenter);
+            _goArriveCenterTip = Instantiate(Resources.Load<GameObject>("Jump/JumpArriveCenter"));
 
             _transTrailRoot = GameObject.Find("TrailRoot").transform;
             _transTrail = _transTrailRoot.Find("Trail");
@@ -611,8 +610,7 @@ namespace MiniGamesJump
         /// <param name="toIndex"></param>
         private StageBase SpawnStageByRange(int fromIndex, int toIndex)
         {
-            StageBase stage = _poolStage.SpawnStage(fromIndex, toIndex);
-            return stage;
+            return _poolStage.SpawnStage(fromIndex, toIndex);
         }
         /// <summary>
         /// //随机方向
@@ -723,7 +721,6 @@ namespace MiniGamesJump
             Rigidbody playerRig = Player.GetComponent<Rigidbody>();
             playerRig.isKinematic = true;
             playerRig.useGravity = false;
-            playerRig.isKinematic = true;
             playerRig.velocity = Vector3.zero;
             playerRig.angularVelocity = Vector3.zero;
 

@@ -24,7 +24,7 @@ namespace MiniGamesMine
        {
             for(int j = 0; j < cols; j++)
             {
-                cells[i,j] = Instantiate(cellPrefab, StarrPos+transform.position+(Vector3.right*j)+(Vector3.up*i), transform.rotation) as GameObject;
+                cells[i,j] = Instantiate(cellPrefab, StarrPos+transform.position+(Vector3.right*j)+(Vector3.up*i), transform.rotation);
                 cells[i,j].transform.parent = this.transform;
             }
        }

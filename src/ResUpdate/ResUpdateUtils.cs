@@ -12,9 +12,7 @@ namespace ResUpdate
         {
             if (!Directory.Exists(directioryName))
             {
-                {
-                    Directory.CreateDirectory(directioryName);
-                }
+                Directory.CreateDirectory(directioryName);
             }
         }
     }

@@ -100,8 +100,7 @@ namespace BelteLio.Ads
                 var id = commonds.Dequeue();
                 if (callBackEvents.ContainsKey(id))
                 {
-                    var call = callBackEvents[id];
-                    call?.Invoke();
+                    callBackEvents[id]?.Invoke();
                     callBackEvents.Remove(id);
                 }
             }
