@@ -88,7 +88,7 @@ public class GameMgr : MonoBehaviour
         FontManager.RegisterFont(FontManager.GetFont("agencyb"), "Agency FB Bold");
         // The design size is 720x1280 and scaling matches height, so wider screens show extra
         // width.
-        GRoot.inst.SetContentScaleFactor(720, 1280, UIContentScaler.ScreenMatchMode.MatchHeight);
+        GRoot.inst.SetContentScaleFactor(DefineGame.DESIGN_WIDTH, DefineGame.DESIGN_HEIGHT, UIContentScaler.ScreenMatchMode.MatchHeight);
         GRoot.inst.soundVolume = SoundMgr.Sound ? 1 : 0;
     }
 

@@ -111,7 +111,7 @@ public class SignSystem : MonoBehaviour
                     CoinSystem.dicUnLockedGame[EGameId.TQWZ] = true;
                     // The saved "GameId" value is overwritten each time a game unlocks, so it only
                     // ever holds the most recent unlock.
-                    PlayerPrefs.SetInt("GameId", 8);
+                    PlayerPrefs.SetInt("GameId", (int)EGameId.TQWZ);
                     EventDispatcher.TriggerEvent(GameCore.EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.SignToUnlockGame), LanguageDefine.Get(LanguageKey.BallKing)), (DelPositive)(() =>
                          {
                              UIHall.tipUI.gameObject.SetActive(false);
@@ -139,7 +139,7 @@ public class SignSystem : MonoBehaviour
                 {
                     UIHall.tipUI.gameObject.SetActive(true);
                     CoinSystem.dicUnLockedGame[EGameId.PuzzleBall] = true;
-                    PlayerPrefs.SetInt("GameId", 6);
+                    PlayerPrefs.SetInt("GameId", (int)EGameId.PuzzleBall);
                     EventDispatcher.TriggerEvent(GameCore.EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.SignToUnlockGame), LanguageDefine.Get(LanguageKey.StarsTunnel)), (DelPositive)(() =>
                     {
                         UIHall.tipUI.gameObject.SetActive(false);
@@ -167,7 +167,7 @@ public class SignSystem : MonoBehaviour
                 {
                     UIHall.tipUI.gameObject.SetActive(true);
                     CoinSystem.dicUnLockedGame[EGameId.Snake] = true;
-                    PlayerPrefs.SetInt("GameId", 7);
+                    PlayerPrefs.SetInt("GameId", (int)EGameId.Snake);
                     EventDispatcher.TriggerEvent(GameCore.EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.SignToUnlockGame), LanguageDefine.Get(LanguageKey.Snake)), (DelPositive)(() =>
                     {
                         UIHall.tipUI.gameObject.SetActive(false);
@@ -221,7 +221,7 @@ public class SignSystem : MonoBehaviour
                 {
                     UIHall.tipUI.gameObject.SetActive(true);
                     CoinSystem.dicUnLockedGame[EGameId.TQWZ] = true;
-                    PlayerPrefs.SetInt("GameId", 8);
+                    PlayerPrefs.SetInt("GameId", (int)EGameId.TQWZ);
                     EventDispatcher.TriggerEvent(GameCore.EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.SignToUnlockGame), LanguageDefine.Get(LanguageKey.BallKing)), (DelPositive)(() =>
                       {
                           UIHall.tipUI.gameObject.SetActive(false);
@@ -247,7 +247,7 @@ public class SignSystem : MonoBehaviour
                 {
                     UIHall.tipUI.gameObject.SetActive(true);
                     CoinSystem.dicUnLockedGame[EGameId.PuzzleBall] = true;
-                    PlayerPrefs.SetInt("GameId", 6);
+                    PlayerPrefs.SetInt("GameId", (int)EGameId.PuzzleBall);
                     EventDispatcher.TriggerEvent(GameCore.EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.SignToUnlockGame), LanguageDefine.Get(LanguageKey.StarsTunnel)), (DelPositive)(() =>
                       {
                           UIHall.tipUI.gameObject.SetActive(false);
@@ -274,7 +274,7 @@ public class SignSystem : MonoBehaviour
                 {
                     UIHall.tipUI.gameObject.SetActive(true);
                     CoinSystem.dicUnLockedGame[EGameId.Snake] = true;
-                    PlayerPrefs.SetInt("GameId", 7);
+                    PlayerPrefs.SetInt("GameId", (int)EGameId.Snake);
                     EventDispatcher.TriggerEvent(GameCore.EMessageType.ShowDialog, LanguageDefine.Get(LanguageKey.Tips), string.Format(LanguageDefine.Get(LanguageKey.SignToUnlockGame), LanguageDefine.Get(LanguageKey.Snake)), (DelPositive)(() =>
                     {
                         UIHall.tipUI.gameObject.SetActive(false);

@@ -19,7 +19,7 @@ public class UITip : UIBase
     {
         get
         {
-            return "Star/UI";
+            return DefineGame.PackageResPath_Star;
         }
     }
 

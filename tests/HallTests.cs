@@ -26,7 +26,7 @@ namespace Tests
         {
             PlayerPrefs.SetString("data", "200011");
             PlayerPrefs.SetInt("isUpdateSkin", 1);
-            PlayerPrefs.SetInt("GameId", 7);
+            PlayerPrefs.SetInt("GameId", (int)EGameId.Snake);
             PlayerPrefs.SetInt("Coin", 50);
             BootToHall();
             Assert.Equal(DateTime.Now.ToString("yyyyMMdd"), PlayerPrefs.GetString("data"));

@@ -5,7 +5,7 @@ namespace MiniGamesStar
     /// </summary>
     public class UIFail : UIBase
     {
-        public override string PackageResPath => "Star/UI";
+        public override string PackageResPath => DefineGame.PackageResPath_Star;
 
         public UIFail(E_UIType uiType) : base(uiType) { }
 

@@ -6,7 +6,7 @@ namespace MiniGamesStar
     {
         GObject _bgMask;
 
-        public override string PackageResPath => "Star/UI";
+        public override string PackageResPath => DefineGame.PackageResPath_Star;
 
         public static UIGame Instance { get; private set; }
 

@@ -9,7 +9,7 @@ namespace MiniGamesStar
     {
         Transition _anim;
 
-        public override string PackageResPath => "Star/UI";
+        public override string PackageResPath => DefineGame.PackageResPath_Star;
 
         public UIJiaYou(E_UIType uiType) : base(uiType) { }
 

@@ -2,7 +2,7 @@ namespace MiniGamesStar
 {
     public class UIMain : UIBase
     {
-        public override string PackageResPath => "Star/UI";
+        public override string PackageResPath => DefineGame.PackageResPath_Star;
 
         public UIMain(E_UIType uiType) : base(uiType) { }
 

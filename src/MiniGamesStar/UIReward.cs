@@ -5,7 +5,7 @@ namespace MiniGamesStar
     /// </summary>
     public class UIReward : UIBase
     {
-        public override string PackageResPath => "Star/UI";
+        public override string PackageResPath => DefineGame.PackageResPath_Star;
 
         public UIReward(E_UIType uiType) : base(uiType) { }
 

@@ -21,7 +21,7 @@ namespace MiniGamesStar
         GButton _btnModeClickTwo;
 
 
-        public override string PackageResPath => "Star/UI";
+        public override string PackageResPath => DefineGame.PackageResPath_Star;
 
         public UISetting(E_UIType uiType) : base(uiType) { }
 

@@ -76,7 +76,7 @@ namespace BelteLio.Ads
                     {
                         SceneMgr.Instance.LoadSceneAsync(E_SceneType.PuzzleBall_SelectLevel, true);
                     }
-                    else if (name.Equals("Game"))
+                    else if (name.Equals(E_SceneType.Game.ToString()))
                     {
                         SceneMgr.Instance.LoadSceneAsync(E_SceneType.KXTYT, true);
                     }
