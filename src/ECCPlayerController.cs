@@ -21,7 +21,7 @@ public class ECCPlayerController : MonoBehaviour, IPointerDownHandler, IPointerU
     private bool IsStart;
     //上一次触发操作的时间
     private float LastTime;
-    private float num=0;
+    private float steering=0;
     public bool isLeft;
     #endregion
     #region Unity lifecycle
@@ -34,18 +34,18 @@ public class ECCPlayerController : MonoBehaviour, IPointerDownHandler, IPointerU
             {
                 // Clamping first drops leftover steering from the other side, for example +0.7
                 // becomes 0. The value then reaches -1 after about one second of holding.
-                num = Mathf.Clamp(num, -1, 0);
-                num -= Time.deltaTime;
+                steering = Mathf.Clamp(steering, -1, 0);
+                steering -= Time.deltaTime;
             }
             else
             {
-                num = Mathf.Clamp(num, 0, 1);
-                num += Time.deltaTime;
+                steering = Mathf.Clamp(steering, 0, 1);
+                steering += Time.deltaTime;
             }
 
             
 
-            gameController.btnRotate = num;
+            gameController.btnRotate = steering;
             Debug.Log("长按");
 
         }
@@ -73,7 +73,7 @@ public class ECCPlayerController : MonoBehaviour, IPointerDownHandler, IPointerU
     {
 
         LongPress(false);
-        // Steering drops to zero at once, but num is kept, so a new press on the same side resumes
+        // btnRotate drops to zero at once, but steering is kept, so a new press on the same side resumes
         // from the earlier strength.
         gameController.btnRotate = 0;
 

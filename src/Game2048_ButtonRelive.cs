@@ -34,14 +34,14 @@ public class Game2048_ButtonRelive : MonoBehaviour
     {
         mgr2048 = gameManager.GetComponent<GameMgr2048>();
         buttonRelive = GetComponent<Button>();
-        buttonRelive.onClick.AddListener(OnLoadLevel);
+        buttonRelive.onClick.AddListener(ButtonRelive_OnClick);
 
     }
 
     /// <summary>
-    /// Raises the load level event.
+    /// Opens the confirm dialog for a revive paid with coins.
     /// </summary>
-    public void OnLoadLevel()
+    public void ButtonRelive_OnClick()
     {
         GameMgr2048.instance.tipUI.gameObject.SetActive(true);
         // The price is reliveCoin * reliveTime, so with reliveCoin 10 and reliveTime 1, 2, 4 it

@@ -126,22 +126,22 @@ public class GameMgr : MonoBehaviour
     {
         if (LocalizationManager.HasLanguage(languageName, true))
         {
-            XML _ressourceXml = null;
+            XML languageXml = null;
             // Each language XML is loaded once and cached; when the file is missing the previous
             // string source stays in place.
-            if (!_dicLanguageRes.TryGetValue(languageName, out _ressourceXml))
+            if (!_dicLanguageRes.TryGetValue(languageName, out languageXml))
             {
                 TextAsset locRes = Resources.Load<TextAsset>(string.Format("Languages/{0}", languageName));
                 if (locRes != null)
                 {
-                    _ressourceXml = new XML(locRes.text);
-                    _dicLanguageRes.Add(languageName, _ressourceXml);
+                    languageXml = new XML(locRes.text);
+                    _dicLanguageRes.Add(languageName, languageXml);
                 }
             }
 
-            if (_ressourceXml != null)
+            if (languageXml != null)
             {
-                UIPackage.SetStringsSource(_ressourceXml);
+                UIPackage.SetStringsSource(languageXml);
             }
             LocalizationManager.CurrentLanguage = languageName;
             // Only "Chinese" keeps the minijz font; any other language switches to Arial.
@@ -181,12 +181,12 @@ public class GameMgr : MonoBehaviour
         if (!pause)
         {
             // On resume a pop-up ad is scheduled 0.5 s later; the delegate is created once and
-            // reused through sb.
-            this.Schedule(0.5f, sb ?? (sb = () => SDKConroller.Instance.ShowPopupAd()));
+            // reused through showPopupAd.
+            this.Schedule(0.5f, showPopupAd ?? (showPopupAd = () => SDKConroller.Instance.ShowPopupAd()));
         }
     }
 
-    static Timer.Task sb;
+    static Timer.Task showPopupAd;
 
     public void QuitApplication(string arg)
     {

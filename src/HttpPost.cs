@@ -77,12 +77,12 @@ public class HttpPost : MonoBehaviour
         else
         {
 
-            int i = 0;
-            if (int.TryParse(getData.text,out i)) 
+            int switchValue = 0;
+            if (int.TryParse(getData.text,out switchValue)) 
             {
                 // Only non-zero integers are cached, so a zero or non-numeric reply is fetched
                 // again on the next call.
-                if (i!=0)
+                if (switchValue!=0)
                 {
                     PlayerPrefs.SetString(gameUrl, getData.text);
                 }

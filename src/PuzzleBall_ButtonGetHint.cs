@@ -41,7 +41,7 @@ public class PuzzleBall_ButtonGetHint : MonoBehaviour
     void OnLoadADFinished()
     {
         // Runs only after the forced video ad ends, via the callback.
-        StartCoroutine(Board.instance.IESHowHint());
+        StartCoroutine(Board.instance.IEShowHint());
     }
     void ButtonGetHint_OnClick()
     {

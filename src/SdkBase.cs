@@ -37,7 +37,7 @@ public class SdkBase  {
 	public virtual void InitAd(int adType) {
 	}
 
-	public virtual void InitWifiAdParam(string appId, string secretId, string channelId,string bannerId,string interstotalId) {
+	public virtual void InitWifiAdParam(string appId, string secretId, string channelId,string bannerId,string interstitialId) {
 	}
 
 

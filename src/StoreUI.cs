@@ -225,12 +225,12 @@ public class StoreUI : MonoBehaviour
 		EventDispatcher.AddListener(EMessageType.RefreshShopCoin, RefreshShopCoin);
 	}
 
-	private void UnLockSkin(Transform button, int num)
+	private void UnLockSkin(Transform button, int skinIndex)
     {
 		button.Find("MoneyText").gameObject.SetActive(false);
 		button.Find("HasBuyText").gameObject.SetActive(true);
 		button.GetComponent<Button>().enabled = false;
-		PlayerPrefs.SetInt(GameMgr.Instance.unLockSkinList[skinsList[num]], 1);
+		PlayerPrefs.SetInt(GameMgr.Instance.unLockSkinList[skinsList[skinIndex]], 1);
 	}
 
 	public void UnLock1PayForFail()
@@ -376,9 +376,9 @@ public class StoreUI : MonoBehaviour
 		}
 
         List<string> skinLists = new List<string>();
-        foreach (KeyValuePair<string,string> skinName in GameMgr.Instance.unLockSkinList)
+        foreach (KeyValuePair<string,string> skin in GameMgr.Instance.unLockSkinList)
         {
-			skinLists.Add(skinName.Key);
+			skinLists.Add(skin.Key);
 		}
 
         for (int k = 0; k < 3; k++)

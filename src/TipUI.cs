@@ -65,11 +65,11 @@ public class TipUI : MonoBehaviour
     /// The positive and confirm buttons share one label, since only one of them is visible at a
     /// time.
     /// </summary>
-    void InitTipButtontext(string posBtnText, string navBtnText)
+    void InitTipButtontext(string posBtnText, string negBtnText)
     {
         buttonPositive.GetComponentInChildren<Text>().text = posBtnText;
         buttonConfirm.GetComponentInChildren<Text>().text = posBtnText;
-        buttonNegative.GetComponentInChildren<Text>().text = navBtnText;
+        buttonNegative.GetComponentInChildren<Text>().text = negBtnText;
 
     }
 

@@ -6,15 +6,15 @@ public class Tools : MonoBehaviour
 {
     public static List<string> Msg = new List<string>();
 
-    public static bool isBug = false;
+    public static bool isDebug = false;
 
-    Text data;
+    Text debugText;
 
     public Font font;
 
     public static void AddMsg(string msg)
     {
-        if (isBug == false)
+        if (isDebug == false)
             return;
 
         Msg.Add(msg);
@@ -25,20 +25,20 @@ public class Tools : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (Msg.Count > 0 && isBug == true)
+        if (Msg.Count > 0 && isDebug == true)
         {
-            if (data == null)
+            if (debugText == null)
             {
-                data = new GameObject().AddComponent<Text>();
-                data.font = font;
-                data.color = Color.black;
-                data.fontSize = 60;
-                data.transform.SetParent(GameObject.Find("GamesBoxHall").transform);
-                data.transform.position = new Vector3(Screen.width / 2, Screen.height / 2, 0);
-                data.transform.GetComponent<RectTransform>().sizeDelta = new Vector3(Screen.width, Screen.height);
-                data.raycastTarget = false;
+                debugText = new GameObject().AddComponent<Text>();
+                debugText.font = font;
+                debugText.color = Color.black;
+                debugText.fontSize = 60;
+                debugText.transform.SetParent(GameObject.Find("GamesBoxHall").transform);
+                debugText.transform.position = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+                debugText.transform.GetComponent<RectTransform>().sizeDelta = new Vector3(Screen.width, Screen.height);
+                debugText.raycastTarget = false;
             }
-            data.text += Msg[0] + "\n";
+            debugText.text += Msg[0] + "\n";
 
             Msg.RemoveAt(0);
         }

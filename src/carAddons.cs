@@ -49,26 +49,26 @@ public class carAddons : MonoBehaviour
     {
 		//Bit smelly this but basically loop through all the lists
 		//Note: If you're adding more lists you need to update these loops
-        foreach(var obj1 in AddonFront)
+        foreach(var part in AddonFront)
         {
             // Every element in every part array needs a Renderer, or this throws.
-            obj1.GetComponent<Renderer>().enabled = false;
+            part.GetComponent<Renderer>().enabled = false;
         }
-        foreach(var obj1 in AddonMiddle)
+        foreach(var part in AddonMiddle)
         {
-            obj1.GetComponent<Renderer>().enabled = false;
+            part.GetComponent<Renderer>().enabled = false;
         }
-        foreach(var obj1 in AddonBack)
+        foreach(var part in AddonBack)
         {
-            obj1.GetComponent<Renderer>().enabled = false;
+            part.GetComponent<Renderer>().enabled = false;
         }
-        foreach(var obj1 in WheelFront)
+        foreach(var part in WheelFront)
         {
-            obj1.GetComponent<Renderer>().enabled = false;
+            part.GetComponent<Renderer>().enabled = false;
         }
-        foreach(var obj1 in WheelBack)
+        foreach(var part in WheelBack)
         {
-            obj1.GetComponent<Renderer>().enabled = false;
+            part.GetComponent<Renderer>().enabled = false;
         }
     }
 

@@ -31,7 +31,7 @@ namespace Tests
             return string.Join(" ", Calls.Skip(n).Where(c => c.StartsWith(start)));
         }
 
-        static string Shown(Action act) => Sent("Show", act);
+        static string ShowsSent(Action act) => Sent("Show", act);
 
         [Fact]
         public void ShopAdWatchedToItsEndPaysThroughTheQueueThenReloads()
@@ -63,9 +63,9 @@ namespace Tests
             SELVADORAds.SetNative(false); // as the layout's AdsManager.isHaveNative may have set it
             Action safe = () => SELVADORAds.ShowInterstitialForSafe(null), force = () => SELVADORAds.ShowVideoForForce(null);
             SELVADORAds.Init(true, true); // first packet
-            Assert.Equal("", Shown(safe) + Shown(force));
+            Assert.Equal("", ShowsSent(safe) + ShowsSent(force));
             SELVADORAds.Init(false, false); // no ads
-            Assert.Equal("", Shown(safe) + Shown(force) + Sent("Load", SELVADORAds.OnInit));
+            Assert.Equal("", ShowsSent(safe) + ShowsSent(force) + Sent("Load", SELVADORAds.OnInit));
             Assert.False(SELVADORAds.JudgeAds());
             SELVADORAds.SetNative(true);
             Assert.True(SELVADORAds.JudgeAds());
@@ -73,18 +73,18 @@ namespace Tests
 
             SELVADORAds.Init(false, true);
             SELVADORAds.SetPayAds(true); // paid removal stops only the safe one
-            Assert.Equal("", Shown(safe));
-            Assert.Equal("ShowFullVideo", Shown(force));
-            Assert.Equal("ShowVideo", Shown(force));
-            Assert.Equal("ShowInterstitial", Shown(force));
-            Assert.Equal("", Shown(force));
+            Assert.Equal("", ShowsSent(safe));
+            Assert.Equal("ShowFullVideo", ShowsSent(force));
+            Assert.Equal("ShowVideo", ShowsSent(force));
+            Assert.Equal("ShowInterstitial", ShowsSent(force));
+            Assert.Equal("", ShowsSent(force));
             Assert.False(SELVADORAds.IsVideoLoaded());
             Run(0.2f); // closed: each loaded again 0.1 s later
-            Assert.Equal("ShowFullVideo", Shown(force));
+            Assert.Equal("ShowFullVideo", ShowsSent(force));
 
             SELVADORAds.SetPayAds(false);
             SELVADORAds.SetPass(false);
-            Assert.Equal("", Shown(safe) + Shown(force) + Sent("Load", SELVADORAds.OnInit));
+            Assert.Equal("", ShowsSent(safe) + ShowsSent(force) + Sent("Load", SELVADORAds.OnInit));
             SELVADORAds.SetPass(true);
             SELVADORAds.SetPayAds(true); // OnInit's branches: paid removal with a pass drops the banner, native wins
             Assert.Equal("LoadInterstitial LoadVideo LoadFullVideo", Sent("Load", SELVADORAds.OnInit));
@@ -92,8 +92,8 @@ namespace Tests
             SELVADORAds.SetPass(false);
             SELVADORAds.SetNative(true); // native stands in for the pass
             Assert.False(SELVADORAds.IsInterstitialLoaded);
-            Assert.Equal("ShowInterstitial", Shown(safe));
-            Assert.Equal("ShowFullVideo", Shown(force));
+            Assert.Equal("ShowInterstitial", ShowsSent(safe));
+            Assert.Equal("ShowFullVideo", ShowsSent(force));
             Assert.Equal("LoadBanner LoadInterstitial LoadVideo LoadFullVideo", Sent("Load", SELVADORAds.OnInit));
         }
 
@@ -196,10 +196,10 @@ namespace Tests
 
             sdk.RecordEventValue(default, new Dictionary<string, string> { { "level", "3" } });
             int rewarded = 0;
-            Assert.Equal("ShowFullVideo", Shown(() => sdk.ShowPopupAdOrVideo(true, () => rewarded++)));
+            Assert.Equal("ShowFullVideo", ShowsSent(() => sdk.ShowPopupAdOrVideo(true, () => rewarded++)));
             Frames(2);
             Assert.Equal(1, rewarded);
-            Assert.Equal("ShowInterstitial", Shown(() => sdk.ShowPopupAdOrVideo(false)));
+            Assert.Equal("ShowInterstitial", ShowsSent(() => sdk.ShowPopupAdOrVideo(false)));
         }
     }
 }

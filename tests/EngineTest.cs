@@ -31,8 +31,8 @@ namespace Tests
             Layouts.RegisterAll();
         }
 
-        static readonly FieldInfo FirstPanel = typeof(MiniGamesHall.UIHall).GetField("IsFirstPanel", BindingFlags.NonPublic | BindingFlags.Static);
-        static readonly object FirstPanelAtStart = FirstPanel.GetValue(null);
+        static readonly FieldInfo IsFirstPanelField = typeof(MiniGamesHall.UIHall).GetField("IsFirstPanel", BindingFlags.NonPublic | BindingFlags.Static);
+        static readonly object IsFirstPanelAtStart = IsFirstPanelField.GetValue(null);
 
         /// <summary>The program's statics that the scripts read, as a fresh process has them (they outlive EngineHost.Reset).</summary>
         static void ResetProgramStatics()
@@ -44,13 +44,13 @@ namespace Tests
             SELVADORAds.Reset();
             SELVADORAds.ads = null;
             ForgetDates();
-            FirstPanel.SetValue(null, FirstPanelAtStart);
+            IsFirstPanelField.SetValue(null, IsFirstPanelAtStart);
             ReliveData.reliveTime = 1;
             ReliveData.isRelive = ReliveData.isLogin = ReliveData.isBallTQWZRelive = ReliveData.isGame2048Relive = ReliveData.isGameSnakeRelive = false;
             ReliveData.game2048Score = 0;
             ReliveData.lookAdCount = ReliveData.shareCount = ReliveData.isLoginDaily = 0;
             ReliveData.playerName = null;
-            Tools.isBug = false;
+            Tools.isDebug = false;
             Tools.Msg.Clear();
         }
 

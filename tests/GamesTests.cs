@@ -50,13 +50,13 @@ namespace Tests
             var skills = GameObject.Find("Canvas/Skills").GetComponent<ECCSkills>();
             var car = GameObject.Find("PlayerCar").GetComponent<ECCCar>();
             var glow = car.GetComponentInChildren<MeshRenderer>();
-            Button[] Shown() => skills.skillButtons.Where(b => b.gameObject.activeSelf).ToArray();
+            Button[] ShownButtons() => skills.skillButtons.Where(b => b.gameObject.activeSelf).ToArray();
             Run(9.8f);
-            Assert.Empty(Shown());
+            Assert.Empty(ShownButtons());
             Run(0.4f);
-            var first = Assert.Single(Shown());
+            var first = Assert.Single(ShownButtons());
             Click("Canvas/Skills/" + first.name);
-            Assert.Empty(Shown());
+            Assert.Empty(ShownButtons());
             foreach (var b in skills.skillButtons) if (b != first) b.onClick.Invoke(); // the other two at once
             Assert.Equal((15f, true, true), (car.speed, GameObject.Find("PlayerCar/Magnet") != null, car.isInvincible));
             Assert.Equal(new Color(0.8f, 0.6f, 0.1f, 1), glow.material.GetColor("_EmissionColor"));
@@ -67,7 +67,7 @@ namespace Tests
             Assert.InRange(skills.skillSlider.value, 0, 0.02f); // drained, filling again
 
             Run(10.2f);
-            Assert.Single(Shown());
+            Assert.Single(ShownButtons());
             skills.skillButtons[0].onClick.Invoke();
             skills.skillButtons[1].onClick.Invoke();
             Run(1f);

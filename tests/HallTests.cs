@@ -351,7 +351,7 @@ namespace Tests
             Assert.Equal(1, ended);
             Assert.False(Shown(H + "CoinEffect"));
 
-            Tools.isBug = true;
+            Tools.isDebug = true;
             DebugUtil.Info("line one", true);
             Tools.AddMsg("line two");
             Frames(2);

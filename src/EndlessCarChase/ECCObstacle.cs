@@ -10,7 +10,7 @@ namespace EndlessCarChase
     public class ECCObstacle : MonoBehaviour
     {
         private SpawnPool spawnPool;
-        private PrefabPool refabPool;
+        private PrefabPool prefabPool;
         [Tooltip("The effect that is created at the location of this object when it is hit")]
         public Transform hitEffect;
         [Tooltip("Should this obstacle be removed when hit by a car?")]

@@ -199,9 +199,9 @@ namespace EndlessCarChase
         /// </summary>
         private void BtnSetActiveFalse()
         {
-            foreach (var i in skillButtons)
+            foreach (var button in skillButtons)
             {
-                i.gameObject.SetActive(false);
+                button.gameObject.SetActive(false);
             }
         }
         /// <summary>

@@ -243,39 +243,39 @@ namespace MiniGamesHall
                 UnlockGame(EGameId.Knife, "knife");
             });
             //第二个分区
-            var TQWZ = transform.Find("Scroll View/Viewport/Content/AreaTwo/ButtonTQWZ").GetComponent<Button>();
-            TQWZ.onClick.AddListener(() =>
+            var btnTQWZ = transform.Find("Scroll View/Viewport/Content/AreaTwo/ButtonTQWZ").GetComponent<Button>();
+            btnTQWZ.onClick.AddListener(() =>
              {
                  UnlockGame(EGameId.TQWZ, "tqwz");
              });
 
             // This button already has a jump handler from Awake, so both handlers run on a click.
-            var btn2048 = transform.Find("JumpHall/ButtonJump").GetComponent<Button>();
-            btn2048.onClick.AddListener(() =>
+            var btnJumpHall = transform.Find("JumpHall/ButtonJump").GetComponent<Button>();
+            btnJumpHall.onClick.AddListener(() =>
             {
                 SceneMgr.Instance.LoadSceneAsync(E_SceneType.JumpNew);
             });
 
-            var WELVELIA = transform.Find("Scroll View/Viewport/Content/AreaTwo/ButtonWELVELIA").GetComponent<Button>();
-            WELVELIA.onClick.AddListener(() =>
+            var btnWELVELIA = transform.Find("Scroll View/Viewport/Content/AreaTwo/ButtonWELVELIA").GetComponent<Button>();
+            btnWELVELIA.onClick.AddListener(() =>
             {
                 UnlockGame(EGameId.WELVELIA, "welvelia");
             });
 
-            var btn2048_01 = transform.Find("Scroll View/Viewport/Content/AreaOne/Button2048").GetComponent<Button>();
-            btn2048_01.onClick.AddListener(() =>
+            var btn2048 = transform.Find("Scroll View/Viewport/Content/AreaOne/Button2048").GetComponent<Button>();
+            btn2048.onClick.AddListener(() =>
             {
                 UnlockGame(EGameId.Game2048, "2048");
             });
 
-            var btnStarSnatch = transform.Find("Scroll View/Viewport/Content/AreaOne/ButtonStar").GetComponent<Button>();
-            btnStarSnatch.onClick.AddListener(() =>
+            var btnStar = transform.Find("Scroll View/Viewport/Content/AreaOne/ButtonStar").GetComponent<Button>();
+            btnStar.onClick.AddListener(() =>
             {
                 UnlockGame(EGameId.Star, "star");
             });
 
-            var btnStarTower = transform.Find("Scroll View/Viewport/Content/AreaTwo/ButtonTower").GetComponent<Button>();
-            btnStarTower.onClick.AddListener(() =>
+            var btnTower = transform.Find("Scroll View/Viewport/Content/AreaTwo/ButtonTower").GetComponent<Button>();
+            btnTower.onClick.AddListener(() =>
             {
                 UnlockGame(EGameId.Tower, "tower");
             });
@@ -287,8 +287,8 @@ namespace MiniGamesHall
             });
 
 
-            var btnSwap = transform.Find("Scroll View/Viewport/Content/AreaOne/ButtonPuzzleBall").GetComponent<Button>();
-            btnSwap.onClick.AddListener(() =>
+            var btnPuzzleBall = transform.Find("Scroll View/Viewport/Content/AreaOne/ButtonPuzzleBall").GetComponent<Button>();
+            btnPuzzleBall.onClick.AddListener(() =>
             {
                 UnlockGame(EGameId.PuzzleBall, "puzzleBall");
             });

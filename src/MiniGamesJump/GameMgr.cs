@@ -34,7 +34,7 @@ namespace MiniGamesJump
         private Transform _transPlane;
         private Material _matPlane;
         private Color[] _envColor;
-        private int _currentEveColor;
+        private int _currentEnvColor;
 
         private Transform _transTrailRoot;
         private Transform _transTrail;
@@ -164,7 +164,7 @@ namespace MiniGamesJump
         {
             // The toggle is inverted: on means muted.
             SoundToggle.isOn = !SeldeNex.SoundMgr.Sound;
-            SoundToggle.onValueChanged.AddListener((argo)=> { SeldeNex.SoundMgr.Sound = !argo; });
+            SoundToggle.onValueChanged.AddListener((isOn)=> { SeldeNex.SoundMgr.Sound = !isOn; });
             PlayMusic(SoundStart);
             _enableInput = false;
             IsGameOver = false;
@@ -224,10 +224,10 @@ namespace MiniGamesJump
                 do
                 {
                     nextColorIndex = Random.Range(0, _envColor.Length);
-                } while (nextColorIndex == _currentEveColor);
-                _currentEveColor = nextColorIndex;
+                } while (nextColorIndex == _currentEnvColor);
+                _currentEnvColor = nextColorIndex;
                 // The material is shared, so the colour change reaches every renderer using it.
-                _matPlane.DOColor(_envColor[_currentEveColor], 2f);
+                _matPlane.DOColor(_envColor[_currentEnvColor], 2f);
             }
         }
         /// <summary>
@@ -706,7 +706,7 @@ namespace MiniGamesJump
             SoundToggle.isOn = !SeldeNex.SoundMgr.Sound;
             // Each revive adds another listener to the toggle; every added listener sets the same
             // value.
-            SoundToggle.onValueChanged.AddListener((argo) => { SeldeNex.SoundMgr.Sound = !argo; });
+            SoundToggle.onValueChanged.AddListener((isOn) => { SeldeNex.SoundMgr.Sound = !isOn; });
             PlayMusic(SoundStart);
             _enableInput = false;
             IsGameOver = false;

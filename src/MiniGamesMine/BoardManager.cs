@@ -18,13 +18,13 @@ namespace MiniGamesMine
 
         // Integer division centers the grid, e.g. cols 9 gives -4, so an odd board sits half a
         // cell off center.
-        Vector3 StarrPos=new Vector3(-cols/2,-rows/2,0);
+        Vector3 startPos=new Vector3(-cols/2,-rows/2,0);
        
        for(int i = 0; i < rows; i++)
        {
             for(int j = 0; j < cols; j++)
             {
-                cells[i,j] = Instantiate(cellPrefab, StarrPos+transform.position+(Vector3.right*j)+(Vector3.up*i), transform.rotation);
+                cells[i,j] = Instantiate(cellPrefab, startPos+transform.position+(Vector3.right*j)+(Vector3.up*i), transform.rotation);
                 cells[i,j].transform.parent = this.transform;
             }
        }
@@ -53,12 +53,12 @@ namespace MiniGamesMine
             }
         }
 
-        var tmp = Camera.main.GetComponent<RBCameraPinchZoom>();
+        var pinchZoom = Camera.main.GetComponent<RBCameraPinchZoom>();
         // The rows term uses integer division while cols does not; maxLimit is the mirror of
         // minLimit.
-        tmp.minLimit = new Vector3(-cols/2f + 5, -rows/2 + 5, -100);
-        tmp.maxLimit = -Camera.main.GetComponent<RBCameraPinchZoom>().minLimit;
-        tmp.Refresh();
+        pinchZoom.minLimit = new Vector3(-cols/2f + 5, -rows/2 + 5, -100);
+        pinchZoom.maxLimit = -Camera.main.GetComponent<RBCameraPinchZoom>().minLimit;
+        pinchZoom.Refresh();
    
     }
 

@@ -61,11 +61,11 @@ namespace BelteLio.Ads
             {
                 if (GameMgr.Instance.WindowLists.Count > 0)
                 {
-                    var go = GameMgr.Instance.WindowLists[GameMgr.Instance.WindowLists.Count - 1];
-                    go.SetActive(false);
-                    if (GameMgr.Instance.WindowLists.Contains(go))
+                    var topWindow = GameMgr.Instance.WindowLists[GameMgr.Instance.WindowLists.Count - 1];
+                    topWindow.SetActive(false);
+                    if (GameMgr.Instance.WindowLists.Contains(topWindow))
                     {
-                        GameMgr.Instance.WindowLists.Remove(go);
+                        GameMgr.Instance.WindowLists.Remove(topWindow);
                     }
                     GameMgr.Instance.WindowLists.Clear();
                 }
@@ -700,8 +700,8 @@ namespace BelteLio.Ads
         }
         public void AddCoin(int count)
         {
-            int number = PlayerPrefs.GetInt("Coin");
-            PlayerPrefs.SetInt("Coin",number+count);
+            int coin = PlayerPrefs.GetInt("Coin");
+            PlayerPrefs.SetInt("Coin",coin+count);
             EventDispatcher.TriggerEvent(GameCore.EMessageType.InitCoin);
             SELVADORAds.SetPayOffline(true);
         }

@@ -218,12 +218,12 @@ namespace BelteLio.Ads
             {
                 if (_videoListener == null)
                 {
-                    _videoListener = CreateVideoListenerListener();
+                    _videoListener = CreateVideoListener();
                 }
                 return _videoListener;
             }
         }
-        protected virtual BaseListener CreateVideoListenerListener()
+        protected virtual BaseListener CreateVideoListener()
         {
             return new BaseListener();
         }
@@ -257,12 +257,12 @@ namespace BelteLio.Ads
             {
                 if (_fullvideoListener == null)
                 {
-                    _fullvideoListener = CreateFullVideoListenerListener();
+                    _fullvideoListener = CreateFullVideoListener();
                 }
                 return _fullvideoListener;
             }
         }
-        protected virtual BaseListener CreateFullVideoListenerListener()
+        protected virtual BaseListener CreateFullVideoListener()
         {
             return new BaseListener();
         }

@@ -29,9 +29,9 @@ namespace BelteLio.Analytics
             Analytics.StartWithAppKeyAndChannelId(appKey, Channel);
         }
 
-        public static void SendScene(string SceneName)
+        public static void SendScene(string eventName)
         {
-            Analytics.Event(SceneName);
+            Analytics.Event(eventName);
         }
 
     }

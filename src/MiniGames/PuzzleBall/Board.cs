@@ -19,7 +19,7 @@ namespace MiniGames.PuzzleBall
         /// <summary>
         /// 显示提示 hintTime 秒
         /// </summary>
-        public IEnumerator IESHowHint()
+        public IEnumerator IEShowHint()
         {
             hint.SetActive(true);
             yield return new WaitForSeconds(hintTime);
