@@ -69,9 +69,9 @@ public class Common1Ads : BaseAds
     {
         QuitGamePanel.OpenPanel();
     }
-    public override void SaveSplash(bool isTrue)
+    public override void SaveSplash(bool useSplash)
     {
-        if (isTrue)
+        if (useSplash)
         {
             activy.Call("SaveSplash", "1");
         }

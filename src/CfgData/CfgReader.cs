@@ -42,9 +42,9 @@ namespace CfgData
         //没有该格子时报错并返回 null
         public static string ReadCfg(string column, int row, Dictionary<string, Dictionary<string, string>> table)
         {
-            Dictionary<string, string> line;
+            Dictionary<string, string> rowCells;
             string value;
-            if (table != null && table.TryGetValue(row.ToString(), out line) && line.TryGetValue(column, out value))
+            if (table != null && table.TryGetValue(row.ToString(), out rowCells) && rowCells.TryGetValue(column, out value))
             {
                 return value;
             }

@@ -84,11 +84,11 @@ namespace ResUpdate {
                 {
                     using (fileStream = File.OpenRead(file))
                     {
-                        BinaryFormatter b = new BinaryFormatter();
-                        b.Binder = new Md5MapBinder();
+                        BinaryFormatter formatter = new BinaryFormatter();
+                        formatter.Binder = new Md5MapBinder();
                         // The binder limits which types may be deserialized; any other type
                         // throws, and the caller here then gets null.
-                        return (Md5Map)b.Deserialize(fileStream);
+                        return (Md5Map)formatter.Deserialize(fileStream);
                     }
                 }
                 catch (Exception e)
@@ -105,12 +105,12 @@ namespace ResUpdate {
         {
             try
             {
-                using (MemoryStream fileStream = new MemoryStream(bytes))
+                using (MemoryStream stream = new MemoryStream(bytes))
                 {
                     // A new MemoryStream already starts at position 0, so this seek only makes
                     // that explicit.
-                    fileStream.Seek(0, SeekOrigin.Begin);
-                    return Md5Map.Parse(fileStream);
+                    stream.Seek(0, SeekOrigin.Begin);
+                    return Md5Map.Parse(stream);
                 }
             }
             catch (Exception e)

@@ -706,9 +706,9 @@ namespace BelteLio.Ads
             SELVADORAds.SetPayOffline(true);
         }
 
-        public void SaveSplash(bool isuse)
+        public void SaveSplash(bool useSplash)
         {
-            ads.SaveSplash(isuse);
+            ads.SaveSplash(useSplash);
         }
 
         public void SetGO(GameObject g)

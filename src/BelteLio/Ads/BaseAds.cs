@@ -289,7 +289,7 @@ namespace BelteLio.Ads
         {
             activy.Call("exitGame");
         }
-        public virtual void SaveSplash(bool isTrue)
+        public virtual void SaveSplash(bool useSplash)
         {
 
         }

@@ -76,9 +76,9 @@ namespace BelteLio.Ads
             Pay("6.00", "去广告", "去广告", scucesCallBack, failedCallBack);
         }
 
-        public override void SaveSplash(bool isTrue)
+        public override void SaveSplash(bool useSplash)
         {
-            if (isTrue)
+            if (useSplash)
             {
                 activy.Call("SaveSplash", "1");
             }

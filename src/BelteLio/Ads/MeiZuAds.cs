@@ -81,9 +81,9 @@ namespace BelteLio.Ads
             QuitGamePanel.OpenPanel();
         }
 
-        public override void SaveSplash(bool isTrue)
+        public override void SaveSplash(bool useSplash)
         {
-            if (isTrue)
+            if (useSplash)
             {
                 activy.Call("SaveSplash", "1");
             }
