@@ -84,10 +84,6 @@ public class Common1Ads : BaseAds
     {
         Action scucesCallBack;
         Action failedCallBack;
-        public _PayListener()
-        {
-
-        }
 
         public void SetCallBack(Action scucesCallBack, Action failedCallBack)
         {
@@ -115,10 +111,6 @@ public class Common1Ads : BaseAds
 
     private class _BannerListener : BaseListener
     {
-        public _BannerListener()
-        {
-
-        }
         public override void onEvent(string adtype, string eventName, string paramString)
         {
 
@@ -128,10 +120,6 @@ public class Common1Ads : BaseAds
 
     private class _InterstitialListener : IListener
     {
-        public _InterstitialListener()
-        {
-
-        }
         public void onEvent(string adtype, string eventName, string paramString)
         {
 
@@ -141,9 +129,6 @@ public class Common1Ads : BaseAds
 
     private class _VideoListener : IListener
     {
-        public _VideoListener()
-        {
-        }
         public void onEvent(string adtype, string eventName, string paramString)
         {
         }

@@ -84,10 +84,6 @@ public class Common2Ads : BaseAds
     {
         Action scucesCallBack;
         Action failedCallBack;
-        public _PayListener()
-        {
-
-        }
 
         public void SetCallBack(Action scucesCallBack, Action failedCallBack)
         {
@@ -116,9 +112,6 @@ public class Common2Ads : BaseAds
 
     private class _BannerListener : BaseListener
     {
-        public _BannerListener()
-        {
-        }
         public override void onEvent(string adtype, string eventName, string paramString)
         {
             UnityEngine.Debug.Log(adtype + "       eventName :" + eventName);
@@ -128,10 +121,6 @@ public class Common2Ads : BaseAds
 
     private class _InterstitialListener : IListener
     {
-        public _InterstitialListener()
-        {
-
-        }
         public void onEvent(string adtype, string eventName, string paramString)
         {
             UnityEngine.Debug.Log(adtype + "       eventName :" + eventName);
@@ -141,9 +130,6 @@ public class Common2Ads : BaseAds
 
     private class _VideoListener : IListener
     {
-        public _VideoListener()
-        {
-        }
         public void onEvent(string adtype, string eventName, string paramString)
         {
             UnityEngine.Debug.Log(adtype + "       eventName :" + eventName);

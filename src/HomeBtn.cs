@@ -2,11 +2,6 @@ using UnityEngine;
 
 public class HomeBtn :MonoBehaviour {
 
-    public HomeBtn()
-    {
-
-    }
-
     /// <summary>
     /// Does nothing when no SceneMgr exists.
     /// </summary>

@@ -5,9 +5,6 @@ using System;
 /// Default platform layer. Every member does nothing except Login.
 /// </summary>
 public class SdkBase  {
-	public SdkBase(){
-	}
-
 	public virtual void Init(int flag = 0) {
 	}
 

@@ -7,8 +7,4 @@ public class SdkForAndroid  : SdkBase  {
 
     private AndroidJavaClass   _jc = null;
     private AndroidJavaObject _activity = null;
-
-    public SdkForAndroid()
-    {
-    }
 }

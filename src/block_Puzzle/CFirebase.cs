@@ -2,10 +2,6 @@ namespace block_Puzzle
 {
     public class CFirebase
     {
-        public CFirebase()
-        {
-        }
-
         /// <summary>
         /// The bodies are empty, so each overload returns without doing anything.
         /// </summary>

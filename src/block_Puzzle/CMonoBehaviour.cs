@@ -4,10 +4,6 @@ namespace block_Puzzle
 {
     public class CMonoBehaviour : MonoBehaviour
     {
-        public CMonoBehaviour()
-        {
-
-        }
         public void DestroyIfExist(Transform objTransform)
         {
             if (objTransform != null)

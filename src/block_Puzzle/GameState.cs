@@ -7,9 +7,5 @@ namespace block_Puzzle
     /// </summary>
     public class GameState 
     {
-        public GameState()
-        {
-
-        }
     }
 }

@@ -71,10 +71,6 @@ public class BaiDuAds : BaseAds
     {
         Action scucesCallBack;
         Action failedCallBack;
-        public _PayListener()
-        {
-
-        }
 
         public void SetCallBack(Action scucesCallBack, Action failedCallBack)
         {

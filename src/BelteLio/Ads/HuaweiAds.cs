@@ -87,10 +87,6 @@ namespace BelteLio.Ads
             Action scucesCallBack;
             Action failedCallBack;
             Action<string[]> checkCallBack;
-            public _PayListener()
-            {
-
-            }
             public void SetCheckCallBack(Action<string[]> checkCallBack)
             {
                 this.checkCallBack = checkCallBack;
@@ -128,10 +124,6 @@ namespace BelteLio.Ads
 
         private class _BannerListener : IListener
         {
-            public _BannerListener()
-            {
-
-            }
             public void onEvent(string adtype, string eventName, string paramString)
             {
                 if (eventName == "onAdClose")
@@ -144,10 +136,6 @@ namespace BelteLio.Ads
 
         private class _InterstitialListener : IListener
         {
-            public _InterstitialListener()
-            {
-
-            }
             public void onEvent(string adtype, string eventName, string paramString)
             {
             }
@@ -156,9 +144,6 @@ namespace BelteLio.Ads
 
         private class _VideoListener : IListener
         {
-            public _VideoListener()
-            {
-            }
             public void onEvent(string adtype, string eventName, string paramString)
             {
             }
