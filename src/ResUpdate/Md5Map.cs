@@ -79,10 +79,9 @@ namespace ResUpdate {
             // instance, or an interned one.
             lock (file)
             {
-                FileStream fileStream = null;
                 try
                 {
-                    using (fileStream = File.OpenRead(file))
+                    using (FileStream fileStream = File.OpenRead(file))
                     {
                         BinaryFormatter formatter = new BinaryFormatter();
                         formatter.Binder = new Md5MapBinder();
@@ -217,9 +216,8 @@ namespace ResUpdate {
         {
             //将对象序列化成二进制流
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream fs;
             // File.Create overwrites any existing file at this path.
-            using (fs = File.Create(fullPath)) {
+            using (FileStream fs = File.Create(fullPath)) {
                 bf.Serialize(fs, this);
             }
         }

@@ -235,8 +235,7 @@ namespace SeldeNex
             WWWOrResRequestBase req;
             // A request already loading or waiting for the same name only gains this listener, so
             // each asset is loaded once.
-            int i;
-            for (i = 0; i < _listLoading.Count; i++)
+            for (int i = 0; i < _listLoading.Count; i++)
             {
                 req = _listLoading[i];
                 if (req.AssetName == assetName)
@@ -246,8 +245,7 @@ namespace SeldeNex
                 }
             }
 
-            int j;
-            for (j = 0; j < _listWaiting.Count; j++)
+            for (int j = 0; j < _listWaiting.Count; j++)
             {
                 req = _listWaiting[j];
                 if (req.AssetName == assetName)
@@ -289,8 +287,7 @@ namespace SeldeNex
                 return;
             }
             WWWOrResRequestBase req;
-            int i;
-            for (i = 0; i < _listLoading.Count; i++)
+            for (int i = 0; i < _listLoading.Count; i++)
             {
                 req = _listLoading[i];
                 if (req.AssetName == assetName)
@@ -300,8 +297,7 @@ namespace SeldeNex
                 }
             }
 
-            int j;
-            for (j = 0; j < _listWaiting.Count; j++)
+            for (int j = 0; j < _listWaiting.Count; j++)
             {
                 req = _listWaiting[j];
                 if (req.AssetName == assetName)
