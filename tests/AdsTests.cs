@@ -23,7 +23,7 @@ namespace Tests
 
         static BaseAds Channel() => (BaseAds)typeof(AdsManager).GetField("ads", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(AdsManager.Instance);
 
-        /// <summary>The calls starting so that the activity received while act ran.</summary>
+        /// <summary>The calls starting with start that the activity received while act ran.</summary>
         static string Sent(string start, Action act)
         {
             int n = Calls.Count;
