@@ -57,7 +57,7 @@ namespace MiniGamesMine
         // The rows term uses integer division while cols does not; maxLimit is the mirror of
         // minLimit.
         pinchZoom.minLimit = new Vector3(-cols/2f + 5, -rows/2 + 5, -100);
-        pinchZoom.maxLimit = -Camera.main.GetComponent<RBCameraPinchZoom>().minLimit;
+        pinchZoom.maxLimit = -pinchZoom.minLimit;
         pinchZoom.Refresh();
    
     }
